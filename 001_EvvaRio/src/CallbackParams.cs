@@ -1,0 +1,9 @@
+/// <summary>
+/// Plain data holder whose public fields can be filled by name.
+/// </summary>
+public class CallbackParams
+{
+	public string id;
+	public string message;
+	public string extra;
+}

@@ -1,0 +1,132 @@
+using UnityEngine;
+using System.Collections.Generic;
+using EvvaRio;
+
+public class CoinController : MonoBehaviour
+{
+    private const int MAX_PERCENT = 100;
+
+    public GameObject copper;
+    public GameObject silver;
+    public GameObject gold;
+
+    private int coinPrice;
+    // Use this for initialization
+
+    public int copperRange = 4; //ここ以下だったら銅貨
+    public int silverRange = 7; //ここ以下だったら銀貨
+    public int goldRange = 10;//ここ以下だったら金貨
+
+    void Start()
+    {
+
+        List<bool> randomData = new List<bool>();
+        int coinIncidence = GameObject.Find("Floors").GetComponent<CreateMap>().GetCoinIncidence();
+        //たね作成
+        for (int i = 0; i < MAX_PERCENT; i++)
+        {
+            if (i < coinIncidence)
+            {
+                randomData.Add(true);
+            }
+            else
+            {
+                randomData.Add(false);
+            }
+        }
+        //たねシャッフル
+        System.Random impData = new System.Random();
+
+        int bgi = MAX_PERCENT;
+        while (bgi > 1)
+        {
+            bgi--;
+            int bgj = impData.Next(bgi + 1);
+            bool temp = randomData[bgj];
+            randomData[bgj] = randomData[bgi];
+            randomData[bgi] = temp;
+        }
+
+        //たね抽選
+        System.Random rnd = new System.Random();
+        int n = rnd.Next(MAX_PERCENT);
+
+        //生成するかどうか
+        if (randomData[n] == false)
+        {
+            // Destroy takes effect at the end of the frame, so the price is still rolled and the
+            // river seed still advanced even for a removed coin.
+            Destroy(gameObject);
+        }
+
+        //コインの額を決定
+
+        System.Random r = new System.Random(Player.GetPlayer().GetRiverSeed() + (int)Time.time);
+        int rand1 = r.Next(1, (Common.maxCoinPrice / 2) + 1);
+        int rand2 = r.Next(1, (Common.maxCoinPrice / 2) + 1);
+        int rand3 = r.Next(1, (Common.maxCoinPrice / 2) + 1);
+        int rand4 = r.Next(1, (Common.maxCoinPrice / 2) + 1);
+
+        // The value is the absolute difference of two sums of two dice, plus 2. Outcomes near 2
+        // are most likely; with a max of 10 the range is 2 to 10.
+        coinPrice = System.Math.Abs(rand1 + rand3 - (rand2 + rand4)) + 2;
+
+        // A rolled 9 becomes the maximum price when rand1 or rand4 is even.
+        if(coinPrice == 9)
+        {
+            if(rand1 % 2 == 0 || rand4 % 2 == 0)
+            {
+                coinPrice = Common.maxCoinPrice;
+            }
+        }
+
+        // The result seeds the next coin's generator, chaining values between coins.
+        Player.GetPlayer().SetRiverSeed(coinPrice);
+        Debug.Log("coin price = " + coinPrice);
+
+        //種類を決定
+        GameObject prefab;
+        if (coinPrice <= copperRange)
+        {
+            //銅貨
+            prefab = Instantiate(copper);
+        }
+        else if (coinPrice <= silverRange)
+        {
+            //銀貨
+            prefab = Instantiate(silver);
+
+        }
+        else
+        {
+            //金貨
+            prefab = Instantiate(gold);
+        }
+        prefab.transform.SetParent(transform, false);
+        prefab.transform.position = transform.position;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            Destroy(gameObject);
+        }
+    }
+    /// <summary>
+    /// Returns the value once; later calls give 0, so a coin cannot be counted twice.
+    /// </summary>
+    public int GetCoin()
+    {
+        int getCoin = coinPrice;
+        coinPrice = 0;
+
+        return getCoin;
+    }
+}

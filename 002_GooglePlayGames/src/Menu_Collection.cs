@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class Menu_Collection : EvvaRio.Menu
+{
+
+    public override bool OnButtonPressed(EvvaRio.ButtonController iButton)
+    {
+        if (iButton.name == "Back")
+        {
+
+            SceneManager.RequestScene("Title", true);
+            return true;
+        }
+
+        // The branches below do not return, so the base handler also runs.
+        if (iButton.name == "Character")
+        {
+
+            SceneManager.RequestScene("CharacterSelect", true);
+        }
+        if (iButton.name == "Gacha")
+        {
+
+            SceneManager.RequestScene("Gacha", true);
+        }
+        // The scene opens only if sign-in has already completed when the check runs.
+        if (iButton.name == "Record")
+        {
+            EL_Singleton<AchievementsManager>.GetInstance().Authenticate();
+            if (EL_Singleton<AchievementsManager>.GetInstance().IsAuthrized())
+            {
+                SceneManager.RequestScene("Record", true);
+                EvvaRio.Player.GetPlayer().SetWasLogin(true);
+            }
+        }
+
+        if (iButton.name == "Option")
+        {
+
+            SceneManager.RequestScene("Option", true);
+        }
+
+        return base.OnButtonPressed(iButton);
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    protected override void OnBack()
+    {
+    }
+}

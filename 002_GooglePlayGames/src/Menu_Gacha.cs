@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class Menu_Gacha : EvvaRio.Menu
+{
+
+    public override bool OnButtonPressed(EvvaRio.ButtonController iButton)
+    {
+        if (iButton.name == "Back")
+        {
+
+            SceneManager.RequestScene("Title", true);
+			// Set only on Back, not on the other exits from this screen.
+			EvvaRio.Player.GetPlayer().SetCanAchieve(true);
+            return true;
+        }
+
+        // The branches below do not return, so the base handler also runs.
+        if (iButton.name == "Character")
+        {
+
+            SceneManager.RequestScene("CharacterSelect", true);
+        }
+        if (iButton.name == "Collection")
+        {
+
+            SceneManager.RequestScene("Collection", true);
+        }
+
+        // The scene opens only if sign-in has already completed when the check runs.
+        if (iButton.name == "Record")
+        {
+            EL_Singleton<AchievementsManager>.GetInstance().Authenticate();
+            if (EL_Singleton<AchievementsManager>.GetInstance().IsAuthrized())
+            {
+                SceneManager.RequestScene("Record", true);
+                EvvaRio.Player.GetPlayer().SetWasLogin(true);
+            }
+        }
+
+        if (iButton.name == "Option")
+        {
+
+            SceneManager.RequestScene("Option", true);
+        }
+
+        return base.OnButtonPressed(iButton);
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+
+    protected override void OnBack()
+    {
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShareButtonController : MonoBehaviour
+{
+
+
+	public Sprite ios;
+	public Sprite android;
+
+	public Image thisSprite;
+
+	// Use this for initialization
+	void Start () {
+#if UNITY_IOS
+		if(android != null){
+			thisSprite.sprite = android;
+		}
+#elif UNITY_ANDROID
+		if(ios != null){
+			thisSprite.sprite = android;
+		}
+#endif
+	}
+}
