@@ -67,7 +67,7 @@ public class PlayerOption
 		//まだ呼び出せない場合があるため.
 		if ( !iForce )
 		{
-			SoundManager.GetInstance().UpdateBGMVolume();
+			SoundManager.GetInstance().SetBGM( mBGM );
 		}
 	}
 
@@ -89,7 +89,11 @@ public class PlayerOption
 			return;
 		}
 
-		// Unlike SetBGM, nothing refreshes playing sound here.
 		mSE = iEnable;
+
+		if ( !iForce )
+		{
+			SoundManager.GetInstance().SetSE( mSE );
+		}
 	}
 }

@@ -52,6 +52,8 @@ namespace EvvaRio
                 return null;
             }
 
+            aMaterial = mAssetBundleMap[ iType ].LoadAsset<Material>( iResourceName );
+            aTexture = mAssetBundleMap[ iType ].LoadAsset<Texture2D>( iTextureName );
             aMaterial.mainTexture = aTexture;
             return aMaterial;
         }
@@ -66,6 +68,7 @@ namespace EvvaRio
                 return null;
             }
 
+            aTexture = mAssetBundleMap[ iType ].LoadAsset<Texture>( iTextureName );
             return aTexture;
         }
         
@@ -83,6 +86,7 @@ namespace EvvaRio
                 return null;
             }
 
+            aAsset = mAssetBundleMap[ iType ].LoadAsset<TextAsset>( iName );
             return aAsset;
         }
 
@@ -96,6 +100,7 @@ namespace EvvaRio
                 return null;
             }
 
+            aAsset = mAssetBundleMap[ iType ].LoadAsset<GameObject>( iName );
             return aAsset;
         }
 

@@ -630,11 +630,30 @@ namespace EvvaRio
 		/// </summary>
 		private static void	CallResolutionAdjustments( Transform iTransform )
 		{
+			if ( iTransform == null || sScale.y == 0 )
+			{
+				return;
+			}
+			foreach ( UI_IResolution wResolution in iTransform.GetComponentsInChildren<UI_IResolution>( true ) )
+			{
+				wResolution.OnResolutionAdjustment( sScale.x / sScale.y );
+			}
 		}
 
 		void Start()
 		{
 			ResolutionAdjustment();
+		}
+
+		/// <summary>
+		/// 戻るキー (Android).
+		/// </summary>
+		void Update()
+		{
+			if ( Input.GetKeyDown( KeyCode.Escape ) )
+			{
+				Escape();
+			}
 		}
 
 		/// <summary>

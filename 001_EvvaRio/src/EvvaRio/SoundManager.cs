@@ -227,6 +227,8 @@ namespace EvvaRio
         {
             mBGMVolume = 1.0f;
             mSEVolume = 1.0f;
+            mIsPlayBGM = PlayerOption.GetInstance().mBGM;
+            mIsPlaySE = PlayerOption.GetInstance().mSE;
         }
 
         /// <summary>
