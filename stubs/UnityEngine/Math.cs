@@ -56,6 +56,11 @@ namespace UnityEngine
 		public static bool operator !=( Vector3 a, Vector3 b ) { return !( a == b ); }
 		public static float Dot( Vector3 a, Vector3 b ) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross( Vector3 a, Vector3 b ) { return new Vector3( a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x ); }
+		public static float Angle( Vector3 a, Vector3 b )
+		{
+			float d = a.magnitude * b.magnitude;
+			return d < 1e-10f ? 0f : (float)Math.Acos( Mathf.Clamp( Dot( a, b ) / d, -1f, 1f ) ) * Mathf.Rad2Deg;
+		}
 		public static Vector3 Scale( Vector3 a, Vector3 b ) { return new Vector3( a.x * b.x, a.y * b.y, a.z * b.z ); }
 		public static float Distance( Vector3 a, Vector3 b ) { return ( a - b ).magnitude; }
 		public static Vector3 Lerp( Vector3 a, Vector3 b, float t ) { t = Mathf.Clamp01( t ); return a + ( b - a ) * t; }

@@ -376,6 +376,7 @@ namespace UnityEngine
 			Vector3 s = lossyScale;
 			return new Vector3( Div( l.x, s.x ), Div( l.y, s.y ), Div( l.z, s.z ) );
 		}
+		public Vector3 TransformDirection( Vector3 d ) { return rotation * d; }
 		public void Translate( Vector3 v ) { position += rotation * v; }
 		public void Translate( float x, float y, float z ) { Translate( new Vector3( x, y, z ) ); }
 		public void Rotate( Vector3 euler ) { localRotation = localRotation * Quaternion.Euler( euler ); }

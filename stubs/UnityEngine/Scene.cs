@@ -229,6 +229,11 @@ namespace UnityEngine
 		public int sortingOrder;
 	}
 
-	public class CanvasRenderer : Component {}
+	public class CanvasRenderer : Component
+	{
+		public Color color = Color.white;
+		public void SetColor( Color c ) { color = c; }
+		public Color GetColor() { return color; }
+	}
 
 }
