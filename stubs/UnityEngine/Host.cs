@@ -64,6 +64,15 @@ namespace UnityEngine
 
 		internal static void RequestScene( string name ) { sSceneRequest = name; }
 
+		/// <summary>Destroys every object, the kept ones too, as a new start of the program.</summary>
+		public static void Reset()
+		{
+			foreach( GameObject go in sObjects.ToArray() ) DestroyNow( go );
+			sDestroys.Clear(); sContacts.Clear(); sContactPairs.Clear(); sPendingAwake.Clear();
+			sSceneRequest = null;
+			Time.timeScale = 1f;
+		}
+
 		/// <summary>Runs one frame.</summary>
 		public static void Step()
 		{
@@ -86,14 +95,9 @@ namespace UnityEngine
 				foreach( Coroutine co in b.mCoroutines.ToArray() ) co.Tick();
 			}
 			foreach( MonoBehaviour b in Behaviours() ) if( b.mStarted && Runs( b ) ) Call( b, "LateUpdate", null );
-			foreach( KeyValuePair<Object, float> d in sDestroys.ToArray() )
-			{
-				if( d.Value <= Time.time )
-				{
-					sDestroys.Remove( d );
-					DestroyNow( d.Key );
-				}
-			}
+			KeyValuePair<Object, float>[] due = sDestroys.Where( d => d.Value <= Time.time ).ToArray();
+			sDestroys.RemoveAll( d => d.Value <= Time.time );
+			foreach( KeyValuePair<Object, float> d in due ) DestroyNow( d.Key );
 			Input.EndFrame();
 			if( sSceneRequest != null ) LoadScene( sSceneRequest );
 		}
@@ -108,8 +112,8 @@ namespace UnityEngine
 
 		static bool Runs( MonoBehaviour b ) { return Object.Alive( b ) && b.mEnabled && b.gameObject.activeInHierarchy; }
 		static MonoBehaviour[] Behaviours() { return sComponents.OfType<MonoBehaviour>().ToArray(); }
-		internal static IEnumerable<Component> SceneComponents() { return sComponents.ToArray(); }
-		internal static IEnumerable<GameObject> SceneObjects() { return sObjects.ToArray(); }
+		internal static IEnumerable<Component> SceneComponents() { return sComponents.Where( Object.Alive ).ToArray(); }
+		internal static IEnumerable<GameObject> SceneObjects() { return sObjects.Where( Object.Alive ).ToArray(); }
 
 		internal static void AddGameObject( GameObject go ) { if( !go.mIsAsset ) sObjects.Add( go ); }
 		internal static void AddComponent( Component c )
@@ -125,7 +129,7 @@ namespace UnityEngine
 			{
 				GameObject g = t.gameObject;
 				g.mIsAsset = asset;
-				if( asset ) { sObjects.Remove( g ); foreach( Component c in g.mComponents ) { sComponents.Remove( c ); sPendingAwake.Remove( c as MonoBehaviour ); } }
+				if( asset ) { Drop( sObjects, g ); foreach( Component c in g.mComponents ) { Drop( sComponents, c ); Drop( sPendingAwake, c as MonoBehaviour ); } }
 				else { sObjects.Add( g ); foreach( Component c in g.mComponents ) AddComponent( c ); }
 			}
 		}
@@ -136,9 +140,9 @@ namespace UnityEngine
 			if( sLoading > 0 ) return;
 			foreach( MonoBehaviour b in sPendingAwake.ToArray() )
 			{
-				if( !Object.Alive( b ) ) { sPendingAwake.Remove( b ); continue; }
+				if( !Object.Alive( b ) ) { Drop( sPendingAwake, b ); continue; }
 				if( !b.gameObject.activeInHierarchy || b.mAwoken ) continue;
-				sPendingAwake.Remove( b );
+				Drop( sPendingAwake, b );
 				b.mAwoken = true;
 				Call( b, "Awake", null );
 			}
@@ -285,10 +289,10 @@ namespace UnityEngine
 			{
 				GameObject go = obj is GameObject ? (GameObject)obj : ( (Transform)obj ).gameObject;
 				foreach( Transform c in go.transform.mChildren.ToArray() ) DestroyNow( c.gameObject );
-				if( go.transform.mParent != null ) go.transform.mParent.mChildren.Remove( go.transform );
+				if( go.transform.mParent != null ) Drop( go.transform.mParent.mChildren, go.transform );
 				foreach( Component c in go.mComponents.ToArray() ) DestroyComponent( c );
 				go.mDestroyed = true;
-				sObjects.Remove( go );
+				Drop( sObjects, go );
 			}
 			else if( obj is Component ) DestroyComponent( (Component)obj );
 			else obj.mDestroyed = true;
@@ -303,9 +307,14 @@ namespace UnityEngine
 				if( b.mAwoken ) Call( b, "OnDestroy", null );
 			}
 			c.mDestroyed = true;
-			sComponents.Remove( c );
-			c.gameObject.mComponents.Remove( c );
+			Drop( sComponents, c );
+			Drop( c.gameObject.mComponents, c );
 		}
+
+		/// <summary>Removes by reference: a destroyed object equals every other destroyed one.</summary>
+		internal static void Drop<T>( List<T> list, T item ) where T : class { list.RemoveAll( x => ReferenceEquals( x, item ) ); }
+
+		internal static void Forget( Component c ) { c.mDestroyed = true; Drop( sComponents, c ); }
 
 		internal static void StopCoroutinesIn( GameObject go )
 		{
@@ -383,7 +392,7 @@ namespace UnityEngine
 
 		internal Coroutine( MonoBehaviour owner, IEnumerator routine ) { mOwner = owner; mRoutine = routine; }
 
-		internal void Stop() { mDone = true; mOwner.mCoroutines.Remove( this ); }
+		internal void Stop() { mDone = true; Host.Drop( mOwner.mCoroutines, this ); }
 
 		internal void Tick()
 		{

@@ -151,8 +151,8 @@ namespace UnityEngine
 				if( type.IsInstanceOfType( mTransform ) ) return mTransform;
 				Transform t = (Transform)Activator.CreateInstance( type );
 				mTransform.MoveTo( t );
-				mComponents.Remove( mTransform );
-				mTransform.mDestroyed = true;
+				Host.Drop( mComponents, mTransform );
+				Host.Forget( mTransform );
 				mTransform = t;
 				t.mGameObject = this;
 				mComponents.Insert( 0, t );
@@ -334,7 +334,7 @@ namespace UnityEngine
 		public void SetParent( Transform p, bool worldPositionStays )
 		{
 			Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
-			if( mParent != null ) mParent.mChildren.Remove( this );
+			if( mParent != null ) Host.Drop( mParent.mChildren, this );
 			mParent = p;
 			if( p != null )
 			{
@@ -404,7 +404,7 @@ namespace UnityEngine
 		public void SetSiblingIndex( int i )
 		{
 			if( mParent == null ) return;
-			mParent.mChildren.Remove( this );
+			Host.Drop( mParent.mChildren, this );
 			mParent.mChildren.Insert( Mathf.Clamp( i, 0, mParent.mChildren.Count ), this );
 		}
 		public void SetAsLastSibling() { SetSiblingIndex( int.MaxValue ); }
