@@ -247,7 +247,7 @@ namespace UnityEngine
 			{
 				foreach( FieldInfo f in t.GetFields( BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly ) )
 				{
-					if( f.IsInitOnly || f.IsNotSerialized ) continue;
+					if( f.IsInitOnly || f.GetCustomAttribute<NonSerializedAttribute>() != null ) continue;
 					if( !engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null ) continue;
 					f.SetValue( dst, Remap( f.GetValue( src ), map ) );
 				}

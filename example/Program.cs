@@ -1,0 +1,82 @@
+// The host example: plays Unity's part. It builds the scenes and prefabs that Unity would load from
+// its asset files, feeds the screen's input from commands on standard input, and runs frames.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+	public static void Main()
+	{
+		Resources.Folder = FindResources();
+		Host.SceneBuilder = Scenes.Build;
+		Scenes.RegisterPrefabs();
+		Host.LoadScene( SceneName.SceneNames[ (int)SceneName.Scene.Initialize ] );
+		Frames( 1 );
+
+		string line;
+		while( ( line = Console.ReadLine() ) != null )
+		{
+			string[] w = line.Trim().Split( new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
+			if( w.Length == 0 ) continue;
+			Console.WriteLine( "> " + line.Trim() );
+			switch( w[ 0 ] )
+			{
+				case "frames": Frames( int.Parse( w[ 1 ] ) ); break;
+				case "click": Click( w[ 1 ] ); break;
+				case "tap": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), 1 ); break;
+				case "swipe": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ), 5 ); break;
+				case "back": Input.PressKey( KeyCode.Escape ); Frames( 1 ); break;
+				case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+				case "texts": Texts(); break;
+				case "quit": return;
+				default: Console.WriteLine( "unknown command: " + w[ 0 ] ); break;
+			}
+		}
+	}
+
+	static string FindResources()
+	{
+		DirectoryInfo dir = new DirectoryInfo( AppContext.BaseDirectory );
+		while( dir != null && !Directory.Exists( Path.Combine( dir.FullName, "002_GooglePlayGames" ) ) ) dir = dir.Parent;
+		return Path.Combine( dir != null ? dir.FullName : ".", "002_GooglePlayGames", "Resources" );
+	}
+
+	static void Frames( int n ) { for( int i = 0; i < n; i++ ) Host.Step(); }
+
+	/// <summary>A tap on the topmost active button of that name.</summary>
+	static void Click( string name )
+	{
+		Button button = UnityEngine.Object.FindObjectsOfType<Button>().LastOrDefault( b => b.name == name && b.isActiveAndEnabled );
+		if( button == null || !button.Press() ) Console.WriteLine( "no active button " + name );
+		Frames( 1 );
+	}
+
+	/// <summary>A finger down at the start, moved over the frames, and up at the end.</summary>
+	static void Swipe( Vector2 from, Vector2 to, int steps )
+	{
+		for( int i = 0; i <= steps; i++ )
+		{
+			Vector2 p = from + ( to - from ) * ( (float)i / steps );
+			Input.SetMouse( p, i == 0, true, false );
+			Input.SetTouches( new Touch { fingerId = 0, position = p, phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved } );
+			Frames( 1 );
+		}
+		Input.SetMouse( to, false, false, true );
+		Input.SetTouches( new Touch { fingerId = 0, position = to, phase = TouchPhase.Ended } );
+		Frames( 1 );
+		Input.SetTouches();
+		Frames( 1 );
+	}
+
+	static void Texts()
+	{
+		foreach( Text t in UnityEngine.Object.FindObjectsOfType<Text>().Where( t => t.isActiveAndEnabled ) )
+		{
+			Console.WriteLine( t.name + ": " + t.text );
+		}
+	}
+}
