@@ -19,12 +19,11 @@ public class InitializeMain : MonoBehaviour
         bool isSound = Player.GetPlayer().GetIsSoundPlay();
         PlayerOption.GetInstance().SetBGM(isSound, true);
         PlayerOption.GetInstance().SetSE(isSound, true);
-        GameObject sound = new GameObject("SoundManager");
-        new GameObject("BGM").transform.SetParent(sound.transform);
-        new GameObject("SE").transform.SetParent(sound.transform);
-        SoundManager soundManager = sound.AddComponent<SoundManager>();
-        soundManager.BGM = sound.transform.Find("BGM");
-        soundManager.SEs = sound.transform.Find("SE");
+        SoundManager soundManager = Create<SoundManager>("SoundManager");
+        soundManager.BGM = new GameObject("BGM").transform;
+        soundManager.SEs = new GameObject("SE").transform;
+        soundManager.BGM.SetParent(soundManager.transform);
+        soundManager.SEs.SetParent(soundManager.transform);
         soundManager.SetBGMVolume(Player.GetPlayer().GetSoundVolume());
         soundManager.SetSEVolume(Player.GetPlayer().GetSoundVolume());
 
