@@ -25,7 +25,7 @@ public static class Program
 			switch( w[ 0 ] )
 			{
 				case "frames": Frames( int.Parse( w[ 1 ] ) ); break;
-				case "click": Click( w[ 1 ] ); break;
+				case "click": Click( w[ 1 ], w.Length > 2 ? w[ 2 ] : null ); break;
 				case "tap": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), 1 ); break;
 				case "swipe": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ), 5 ); break;
 				case "back": Input.PressKey( KeyCode.Escape ); Frames( 1 ); break;
@@ -47,10 +47,15 @@ public static class Program
 
 	static void Frames( int n ) { for( int i = 0; i < n; i++ ) Host.Step(); }
 
-	/// <summary>A tap on the topmost active button of that name.</summary>
-	static void Click( string name )
+	/// <summary>A tap on the topmost active button of that name; where several share the name, the
+	/// one going to the target scene or menu given, or the Nth of them.</summary>
+	static void Click( string name, string which )
 	{
-		Button button = UnityEngine.Object.FindObjectsOfType<Button>().LastOrDefault( b => b.name == name && b.isActiveAndEnabled );
+		Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where( b => b.name == name && b.isActiveAndEnabled ).ToArray();
+		int n;
+		Button button = which == null ? buttons.LastOrDefault()
+			: int.TryParse( which, out n ) ? buttons.ElementAtOrDefault( n - 1 )
+			: buttons.FirstOrDefault( b => b.GetComponent<EvvaRio.ButtonController>() != null && b.GetComponent<EvvaRio.ButtonController>().TargetName == which );
 		if( button == null || !button.Press() ) Console.WriteLine( "no active button " + name );
 		Frames( 1 );
 	}

@@ -51,6 +51,7 @@ public class AdvertisingController : MonoBehaviour {
 		if (Warning != null) {
 			Warning.SetActive (false);
 		}
+		CheckUnityAdsTime();
 	}
 		
 	// Update is called once per frame

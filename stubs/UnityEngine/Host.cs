@@ -259,6 +259,7 @@ namespace UnityEngine
 		{
 			Object o = value as Object;
 			if( !ReferenceEquals( o, null ) ) { Object m; return map.TryGetValue( o, out m ) ? m : o; }
+			if( value is Events.UnityEvent ) return ( (Events.UnityEvent)value ).Copy( v => Remap( v, map ) );
 			if( value is Array && typeof( Object ).IsAssignableFrom( value.GetType().GetElementType() ) )
 			{
 				Array a = (Array)( (Array)value ).Clone();

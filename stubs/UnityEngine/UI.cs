@@ -15,6 +15,17 @@ namespace UnityEngine.Events
 		public void RemoveListener( UnityAction call ) { mListeners.Remove( call ); }
 		public void RemoveAllListeners() { mListeners.Clear(); }
 		public void Invoke() { foreach( UnityAction a in mListeners.ToArray() ) a(); }
+
+		/// <summary>A copy for an instantiated object: listeners on copied objects call the copies.</summary>
+		internal UnityEvent Copy( Func<object, object> remap )
+		{
+			UnityEvent e = (UnityEvent)Activator.CreateInstance( GetType() );
+			foreach( UnityAction a in mListeners )
+			{
+				e.mListeners.Add( a.Target == null ? a : (UnityAction)Delegate.CreateDelegate( typeof( UnityAction ), remap( a.Target ), a.Method ) );
+			}
+			return e;
+		}
 	}
 
 	public class UnityEvent<T0>
