@@ -8,13 +8,19 @@ using UnityEngine.UI;
 
 public static class Program
 {
-	public static void Main()
+	/// <summary>Registers the scenes and prefabs and loads the Initialize scene.</summary>
+	public static void Boot()
 	{
 		Resources.Folder = FindResources();
 		Host.SceneBuilder = Scenes.Build;
 		Scenes.RegisterPrefabs();
 		Host.LoadScene( SceneName.SceneNames[ (int)SceneName.Scene.Initialize ] );
 		Frames( 1 );
+	}
+
+	public static void Main()
+	{
+		Boot();
 
 		string line;
 		while( ( line = Console.ReadLine() ) != null )
@@ -26,8 +32,8 @@ public static class Program
 			{
 				case "frames": Frames( int.Parse( w[ 1 ] ) ); break;
 				case "click": Click( w[ 1 ], w.Length > 2 ? w[ 2 ] : null ); break;
-				case "tap": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), 1 ); break;
-				case "swipe": Swipe( new Vector2( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ), new Vector2( float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ), 5 ); break;
+				case "tap": Tap( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ); break;
+				case "swipe": Swipe( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ), float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ); break;
 				case "back": Input.PressKey( KeyCode.Escape ); Frames( 1 ); break;
 				case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
 				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
@@ -45,20 +51,25 @@ public static class Program
 		return Path.Combine( dir != null ? dir.FullName : ".", "002_GooglePlayGames", "Resources" );
 	}
 
-	static void Frames( int n ) { for( int i = 0; i < n; i++ ) Host.Step(); }
+	public static void Frames( int n ) { for( int i = 0; i < n; i++ ) Host.Step(); }
 
 	/// <summary>A tap on the topmost active button of that name; where several share the name, the
 	/// one going to the target scene or menu given, or the Nth of them.</summary>
-	static void Click( string name, string which )
+	public static bool Click( string name, string which = null )
 	{
 		Button[] buttons = UnityEngine.Object.FindObjectsOfType<Button>().Where( b => b.name == name && b.isActiveAndEnabled ).ToArray();
 		int n;
 		Button button = which == null ? buttons.LastOrDefault()
 			: int.TryParse( which, out n ) ? buttons.ElementAtOrDefault( n - 1 )
 			: buttons.FirstOrDefault( b => b.GetComponent<EvvaRio.ButtonController>() != null && b.GetComponent<EvvaRio.ButtonController>().TargetName == which );
-		if( button == null || !button.Press() ) Console.WriteLine( "no active button " + name );
+		bool pressed = button != null && button.Press();
+		if( !pressed ) Console.WriteLine( "no active button " + name );
 		Frames( 1 );
+		return pressed;
 	}
+
+	public static void Tap( float x, float y ) { Swipe( new Vector2( x, y ), new Vector2( x, y ), 1 ); }
+	public static void Swipe( float x1, float y1, float x2, float y2 ) { Swipe( new Vector2( x1, y1 ), new Vector2( x2, y2 ), 5 ); }
 
 	/// <summary>A finger down at the start, moved over the frames, and up at the end.</summary>
 	static void Swipe( Vector2 from, Vector2 to, int steps )

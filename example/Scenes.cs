@@ -44,7 +44,7 @@ public static class Scenes
 		GameObject limits = Go( "MoveLimits" );
 		Go( "LimitLeft", limits.transform ).transform.localPosition = new Vector3( -CreateMap.LANES - 1, 0, 0 );
 		Go( "LimitRight", limits.transform ).transform.localPosition = new Vector3( CreateMap.LANES + 1, 0, 0 );
-		foreach( Transform limit in limits.transform ) Box( limit.gameObject );
+		foreach( Transform limit in limits.transform ) Flat( limit.gameObject );
 		player.moveLimits = limits.transform;
 
 		GameObject floors = Go( "Floors", null, typeof( FloorBlockLodaer ), typeof( ObstacleLoader ), typeof( SwordsmanLoader ),
@@ -59,7 +59,7 @@ public static class Scenes
 		reaper.transform.position = new Vector3( 0, 0, -3 );
 		Box( reaper ); reaper.AddComponent<AttackHit>().deathType = 8;
 		DeadLineController dead = reaper.AddComponent<DeadLineController>();
-		dead.speed = 0.5f; dead.Model = sReaper; dead.attackSE = Clip( "attack" ); dead.nearSE = Clip( "near" );
+		dead.speed = 0.3f; dead.Model = sReaper; dead.attackSE = Clip( "attack" ); dead.nearSE = Clip( "near" );
 
 		Transform menu = SceneMenu<Menu_Battle>( "Menu_Battle" );
 		menu.GetComponent<Menu_Battle>().mGauge = Img( menu, "Gauge" );
@@ -480,7 +480,7 @@ public static class Scenes
 	static GameObject Scaffold( string name )
 	{
 		GameObject go = Go( name );
-		Box( Go( "Scaffolding", go.transform, typeof( Scaffolding ) ) ).tag = "Scaffolding";
+		Flat( Go( "Scaffolding", go.transform, typeof( Scaffolding ) ) ).tag = "Scaffolding";
 		return go;
 	}
 
@@ -567,6 +567,15 @@ public static class Scenes
 	static GameObject Box( GameObject go )
 	{
 		go.AddComponent<BoxCollider>().size = Vector3.one * 0.8f;
+		return go;
+	}
+
+	/// <summary>A box at the ground, under the flying attacks: logs and the move limits.</summary>
+	static GameObject Flat( GameObject go )
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = new Vector3( 0, -0.3f, 0 );
+		box.size = new Vector3( 0.8f, 0.2f, 0.8f );
 		return go;
 	}
 
