@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine): audio and animation. Nothing is heard or drawn:
+// Stand-in for the Unity engine (UnityEngine): audio and animation (behaviours, so Awake plays them
+// when asked). Nothing is heard or drawn:
 // a sound "plays" for its clip's length, an animation for its clip's length over its speed.
 using System;
 using System.Collections.Generic;
@@ -10,14 +11,14 @@ namespace UnityEngine
 		public float length = 1f;
 	}
 
-	public class AudioSource : Behaviour
+	public class AudioSource : MonoBehaviour
 	{
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake;
+		public bool playOnAwake = true;
 		float mEnd = -1f;
 
 		public bool isPlaying { get { return mEnd >= 0 && ( loop || Time.unscaledTime < mEnd ); } }
@@ -47,7 +48,7 @@ namespace UnityEngine
 		public float length { get { return clip.length; } }
 	}
 
-	public class Animation : Behaviour
+	public class Animation : MonoBehaviour
 	{
 		public AnimationClip clip;
 		public AnimationClip[] clips = new AnimationClip[ 0 ];

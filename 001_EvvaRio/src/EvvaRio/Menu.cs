@@ -45,6 +45,8 @@ namespace EvvaRio
 		public void Terminate()
 		{
 			mIsBoot = false;
+			// A menu closed before its first frame must not register itself in Start.
+			enabled = false;
 			MenuManager wManager = EL_Singleton<MenuManager>.GetInstance();
 			if ( wManager != null )
 			{
