@@ -44,7 +44,8 @@ public static class Program
 		}
 	}
 
-	static string FindResources()
+	/// <summary>The game's Resources folder, found above the build folder.</summary>
+	public static string FindResources()
 	{
 		DirectoryInfo dir = new DirectoryInfo( AppContext.BaseDirectory );
 		while( dir != null && !Directory.Exists( Path.Combine( dir.FullName, "002_GooglePlayGames" ) ) ) dir = dir.Parent;

@@ -11,17 +11,9 @@ public abstract class EngineTest : IDisposable
 {
 	protected readonly string DataPath;
 
-	/// <summary>The game's Resources folder, found above the test's build folder.</summary>
-	public static string ResourcesFolder()
-	{
-		DirectoryInfo dir = new DirectoryInfo( AppContext.BaseDirectory );
-		while( !Directory.Exists( Path.Combine( dir.FullName, "002_GooglePlayGames" ) ) ) dir = dir.Parent;
-		return Path.Combine( dir.FullName, "002_GooglePlayGames", "Resources" );
-	}
-
 	protected EngineTest()
 	{
-		UnityEngine.Resources.Folder = ResourcesFolder();
+		UnityEngine.Resources.Folder = Program.FindResources();
 		DataPath = Path.Combine( Path.GetTempPath(), "gridrunner-tests", Guid.NewGuid().ToString( "N" ) );
 		Environment.SetEnvironmentVariable( "PERSISTENT_DATA_PATH", DataPath );
 	}
