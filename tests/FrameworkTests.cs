@@ -67,6 +67,8 @@ public class FrameworkTests : PlayTest
 		Assert.False( MenuManager.BootChildMenu( "Menu_Pause" ) );
 		Assert.Single( Object.FindObjectsOfType<Menu_Pause>() );
 		Assert.NotEqual( Vector3.one, pause.transform.localScale );
+		// The first Title's menu has the screen scale too.
+		Assert.Equal( pause.transform.localScale, pause.GetParent().transform.localScale );
 		Assert.False( MenuManager.BootMenu( "Menu_Missing" ) );
 
 		Program.Frames( 1 );

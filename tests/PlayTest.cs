@@ -10,12 +10,14 @@ public abstract class PlayTest : EngineTest
 	protected static GameContoroller Run { get { return GameObject.Find( "GameController" ).GetComponent<GameContoroller>(); } }
 	protected static PlayerData Data { get { return PlayerData.GetPlayer(); } }
 
-	/// <summary>A new start of the program (a fresh process: no player in memory), signed out, in Title.</summary>
+	/// <summary>A new start of the program (a fresh process: no player or screen scale in memory), signed out, in Title.</summary>
 	protected static void Boot()
 	{
 		Host.Reset();
 		Social.Active = null;
-		typeof( PlayerData ).GetField( "mySelf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static ).SetValue( null, null );
+		const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+		typeof( PlayerData ).GetField( "mySelf", statics ).SetValue( null, null );
+		typeof( EvvaRio.MenuManager ).GetField( "sScale", statics ).SetValue( null, Vector2.zero );
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Program.Boot();
 		Frames( 5 );

@@ -246,6 +246,18 @@ public class ScreenTests : PlayTest
 		Assert.Contains( "store-link", Application.OpenedURLs.Last() );
 	}
 
+	[Fact]
+	public void TitleGaugeFillsUpToOne()
+	{
+		Boot();
+		Image gauge = GameObject.Find( "Gauge" ).GetComponent<Image>();
+		float start = gauge.fillAmount;
+		Frames( 10 );
+		Assert.True( gauge.fillAmount > start );
+		Frames( 1100 );
+		Assert.Equal( 1f, gauge.fillAmount );
+	}
+
 	[Theory]
 	[InlineData( "CharacterSelect", "Collection", "Collection" )]
 	[InlineData( "Collection", "Gacha", "Gacha" )]
@@ -255,9 +267,6 @@ public class ScreenTests : PlayTest
 	public void MenuButtonsGoWhereTheirCodeSays( string from, string button, string scene )
 	{
 		Boot();
-		float gauge = GameObject.Find( "Gauge" ).GetComponent<Image>().fillAmount;
-		Frames( 10 );
-		Assert.True( GameObject.Find( "Gauge" ).GetComponent<Image>().fillAmount > gauge );
 		Go( "Start", from );
 		Assert.Equal( from, Application.loadedLevelName );
 		Go( button );

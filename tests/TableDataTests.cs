@@ -22,6 +22,7 @@ public class TableDataTests : EngineTest
 		var tdm = new TableDataManager();
 		tdm.ReplaceData( "rows", Table );
 
+		Assert.Equal( "copper", tdm.Find<Row>( "rows", "1" ).Name );
 		Assert.Equal( "silver", tdm.Find<Row>( "rows", "2" ).Name );
 		Assert.Equal( "text id", tdm.Find<Row>( "rows", "key" ).Name );
 		Assert.Null( tdm.Find<Row>( "rows", "7" ) );
@@ -31,6 +32,9 @@ public class TableDataTests : EngineTest
 			"<Element><ID>1</ID><Name>bronze</Name><Rate>2</Rate><TDM-Control>A</TDM-Control></Element>" +
 			"<Element><ID>2</ID><TDM-Control>D</TDM-Control></Element>" +
 			"<Element><ID>4</ID><Name>ignored</Name><TDM-Control>X</TDM-Control></Element></xml>" );
+		// The cached rows give way to the added, replaced and deleted ones.
+		Assert.Equal( "bronze", tdm.Find<Row>( "rows", "1" ).Name );
+		Assert.Null( tdm.Find<Row>( "rows", "2" ) );
 		tdm.Flush();
 
 		string saved = File.ReadAllText( Path.Combine( DataPath, "table", "rows" ) );

@@ -40,6 +40,8 @@ public class InitializeMain : MonoBehaviour
         menu.GetComponent<Canvas>().worldCamera = uiCamera;
         menu.AddComponent<ButtonController>().Type = ButtonController.ButtonType.ESCAPE;
         menu.AddComponent<MenuManager>();
+        // The screen scale is in place before Title's menu registers with it.
+        MenuManager.ResolutionAdjustment();
 
         GameObject fade = new GameObject("ScreenFade", typeof(RectTransform));
         ScreenFade screenFade = fade.AddComponent<ScreenFade>();

@@ -81,7 +81,8 @@ namespace UnityEngine.UI
 		public Sprite sprite;
 		public Sprite overrideSprite;
 		public Type type;
-		public float fillAmount = 1f;
+		public float fillAmount { get { return mFillAmount; } set { mFillAmount = Mathf.Clamp01( value ); } }
+		float mFillAmount = 1f;
 		public Material material;
 		public void SetNativeSize() {}
 	}

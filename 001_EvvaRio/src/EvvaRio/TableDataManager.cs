@@ -189,6 +189,8 @@ namespace EvvaRio
                 }
             }
 
+            // As in ReplaceData, the cached rows are dropped so Find reads the changed rows.
+            sCached.Clear();
             SetModified(iName);
         }
 
