@@ -54,6 +54,7 @@ public static class Scenes
 		map.coin = sCoin; map.item = sItem; map.chest = sChest; map.bowman = sBowman;
 		map.swordsman = new List<GameObject> { sSwordsman };
 		map.homingMagician = sHoming; map.lineMagician = sLine; map.rangeMagician = sRange;
+		map.coinIncidence = 100;
 
 		GameObject reaper = Go( "DeadLine", null, typeof( AudioSource ) );
 		reaper.transform.position = new Vector3( 0, 0, -3 );

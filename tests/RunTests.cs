@@ -44,18 +44,29 @@ public class RunTests : PlayTest
 			string kind = price <= coin.copperRange ? "Copper(Clone)" : price <= coin.silverRange ? "Silver(Clone)" : "Gold(Clone)";
 			Assert.NotNull( coin.transform.Find( kind ) );
 		}
-		Forward(); Right();
+		// The two coins of row 2, the second picked while the first still counts up.
+		Forward(); Right(); Left(); Left();
 		int got = Data.GetCoin();
-		Assert.InRange( got, 2, Common.maxCoinPrice );
-		Frames( 90 );
+		Assert.InRange( got, 4, Common.maxCoinPrice * 2 );
+		Frames( 150 );
 		Assert.Equal( got.ToString(), Text( "CoinText" ) );
 
 		// Into the water with no log: the run ends and the coins are saved.
-		Right(); Forward();
+		Left(); Forward();
 		Frames( 60 );
 		GameData.GetInstance().Load();
 		Assert.Equal( got, Data.GetCoin() );
 		Assert.Equal( 1, Data.GetDieTypeRiver() );
+	}
+
+	[Fact]
+	public void CoinsAppearAtTheCourseIncidence()
+	{
+		Boot();
+		GameObject.Find( "Floors" ).GetComponent<CreateMap>().coinIncidence = 0;
+		Forward(); Forward(); Forward(); Forward();
+		Assert.Contains( Object.FindObjectsOfType<CoinController>(), c => c.transform.position.z == 8 );
+		Assert.DoesNotContain( Object.FindObjectsOfType<CoinController>(), c => c.transform.position.z > 10 );
 	}
 
 	[Fact]
@@ -155,6 +166,8 @@ public class RunTests : PlayTest
 	{
 		Boot();
 		Go( "Start", "CharacterSelect" ); Go( "Record" ); Go( "Back" );
+		GooglePlayGames.PlayGamesPlatform games = GooglePlayGames.PlayGamesPlatform.Instance;
+		games.AchievementSteps.Clear();
 		Forward(); Forward(); Forward(); Forward();
 		Frames( 150 );
 		Assert.Equal( "4", Text( "Score" ) );
@@ -163,9 +176,11 @@ public class RunTests : PlayTest
 		Assert.True( Data.GetIsNewRecord() );
 		Assert.Equal( 1, Data.GetPlayCount() );
 		Assert.False( Data.GetIsFirstPlay() );
-		GooglePlayGames.PlayGamesPlatform games = (GooglePlayGames.PlayGamesPlatform)Social.Active;
 		Assert.Equal( 4, games.Scores[ Common.googlePlayGameRankingID ] );
-		Assert.NotEmpty( games.AchievementSteps );
+		// Steps are the whole percent of the records: best 4 of 100, 1 play of 10, 4 of 1000 m.
+		Assert.Equal( 4, games.AchievementSteps[ "ACHIEVEMENT_RUN_100" ] );
+		Assert.Equal( 10, games.AchievementSteps[ "ACHIEVEMENT_PLAY_10" ] );
+		Assert.Equal( 0, games.AchievementSteps[ "ACHIEVEMENT_TOTAL_1000" ] );
 
 		int id = Run.GetRunItems()[ 0 ];
 		Click( "Icon_" + id );
@@ -173,5 +188,11 @@ public class RunTests : PlayTest
 		Go( "Start", "Title" );
 		Assert.Equal( "Title", Application.loadedLevelName );
 		Assert.False( Hero.GetIsActive() );
+
+		// A second run of the same length adds a play, not another best.
+		Forward(); Forward(); Forward(); Forward();
+		Frames( 150 );
+		Assert.Equal( 4, games.AchievementSteps[ "ACHIEVEMENT_RUN_100" ] );
+		Assert.Equal( 20, games.AchievementSteps[ "ACHIEVEMENT_PLAY_10" ] );
 	}
 }

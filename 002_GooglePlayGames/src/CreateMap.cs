@@ -14,7 +14,6 @@ public class MapData
     public string Kind;
     public string Cells;
     public int DataID;
-    public int CoinIncidence;
 }
 
 /// <summary>
@@ -42,12 +41,13 @@ public class CreateMap : MonoBehaviour
     public int rowsAhead = 10;
     // 最後の行の後に戻る行
     public int loopRow = 1;
+    // コインが出る確率(%)、コース全体で共通
+    public int coinIncidence = 100;
 
     private Transform player;
     private List<MapData> map;
     private int mapIndex;
     private int nextZ;
-    private int coinIncidence;
 
     void Start()
     {
@@ -80,7 +80,6 @@ public class CreateMap : MonoBehaviour
     private void BuildRow(MapData row, int z)
     {
         TableDataManager tdm = new TableDataManager();
-        coinIncidence = row.CoinIncidence;
         List<GameObject> objects = new List<GameObject>();
         List<Vector3> positions = new List<Vector3>();
         List<Obstacle> obstacles = new List<Obstacle>();

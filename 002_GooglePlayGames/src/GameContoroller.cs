@@ -24,6 +24,8 @@ public class GameContoroller : MonoBehaviour
     private bool isEnd;
     private bool isPause;
     private List<int> runItems = new List<int>();
+    // 走る前の実績の達成率(整数%)、GameEnd はこの差分だけ送る
+    private List<int> achieveRates = new List<int>();
 
     void Start()
     {
@@ -31,6 +33,10 @@ public class GameContoroller : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerController>();
         startZ = player.transform.position.z;
         Player.GetPlayer().SetIsNewRecord(false);
+        foreach (Achieve achieve in Achieve.GetAchieveList())
+        {
+            achieveRates.Add((int)AchieveController.GetAchieveController().CheckAchieve(achieve));
+        }
     }
 
     void Update()
@@ -177,9 +183,11 @@ public class GameContoroller : MonoBehaviour
             achievements.SendScore(Common.googlePlayGameRankingID, score);
             if (achievements.IsAuthrized())
             {
-                foreach (Achieve achieve in Achieve.GetAchieveList())
+                List<Achieve> achieves = Achieve.GetAchieveList();
+                for (int i = 0; i < achieves.Count; i++)
                 {
-                    achievements.SendAchievement(achieve.BoardID, AchieveController.GetAchieveController().CheckAchieve(achieve));
+                    int rate = (int)AchieveController.GetAchieveController().CheckAchieve(achieves[i]);
+                    achievements.SendAchievement(achieves[i].BoardID, rate - achieveRates[i]);
                 }
             }
         }

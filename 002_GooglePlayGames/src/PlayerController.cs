@@ -798,9 +798,7 @@ public class PlayerController : RCGPlayer
 	}
 
 	public void AddCoinEffect (int coins){
-		// This replaces any pending count instead of adding to it, so ticks left from an earlier
-		// pickup are dropped.
-		coinEffectCount = coins;
+		coinEffectCount += coins;
 		
 		// コイン獲得数画像を生成
 		GameObject obj = Instantiate(addCoinCount) as GameObject;
