@@ -28,20 +28,29 @@ public static class Program
 			string[] w = line.Trim().Split( new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries );
 			if( w.Length == 0 ) continue;
 			Console.WriteLine( "> " + line.Trim() );
-			switch( w[ 0 ] )
-			{
-				case "frames": Frames( int.Parse( w[ 1 ] ) ); break;
-				case "click": Click( w[ 1 ], w.Length > 2 ? w[ 2 ] : null ); break;
-				case "tap": Tap( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ); break;
-				case "swipe": Swipe( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ), float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ); break;
-				case "back": Input.PressKey( KeyCode.Escape ); Frames( 1 ); break;
-				case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
-				case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
-				case "texts": Texts(); break;
-				case "quit": return;
-				default: Console.WriteLine( "unknown command: " + w[ 0 ] ); break;
-			}
+			if( !Command( w ) ) return;
 		}
+	}
+
+	/// <summary>Runs one command; false on quit.</summary>
+	public static bool Command( params string[] w )
+	{
+		switch( w[ 0 ] )
+		{
+			case "frames": Frames( int.Parse( w[ 1 ] ) ); break;
+			case "click": Click( w[ 1 ], w.Length > 2 ? w[ 2 ] : null ); break;
+			case "tap": Tap( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ) ); break;
+			case "swipe": Swipe( float.Parse( w[ 1 ] ), float.Parse( w[ 2 ] ), float.Parse( w[ 3 ] ), float.Parse( w[ 4 ] ) ); break;
+			case "back": Input.PressKey( KeyCode.Escape ); Frames( 1 ); break;
+			case "pause": Host.Broadcast( "OnApplicationPause", true ); break;
+			case "resume": Host.Broadcast( "OnApplicationPause", false ); break;
+			case "offline": Application.internetReachability = NetworkReachability.NotReachable; break;
+			case "online": Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; break;
+			case "texts": Texts(); break;
+			case "quit": return false;
+			default: Console.WriteLine( "unknown command: " + w[ 0 ] ); break;
+		}
+		return true;
 	}
 
 	/// <summary>The game's Resources folder, found above the build folder.</summary>

@@ -175,7 +175,7 @@ public class RunTests : PlayTest
 		Assert.Equal( 4, Data.GetPersonalBast() );
 		Assert.True( Data.GetIsNewRecord() );
 		Assert.Equal( 1, Data.GetPlayCount() );
-		Assert.False( Data.GetIsFirstPlay() );
+		Assert.True( Data.GetIsFirstPlay() );
 		Assert.Equal( 4, games.Scores[ Common.googlePlayGameRankingID ] );
 		// Steps are the whole percent of the records: best 4 of 100, 1 play of 10, 4 of 1000 m.
 		Assert.Equal( 4, games.AchievementSteps[ "ACHIEVEMENT_RUN_100" ] );
@@ -194,5 +194,6 @@ public class RunTests : PlayTest
 		Frames( 150 );
 		Assert.Equal( 4, games.AchievementSteps[ "ACHIEVEMENT_RUN_100" ] );
 		Assert.Equal( 20, games.AchievementSteps[ "ACHIEVEMENT_PLAY_10" ] );
+		Assert.False( Data.GetIsFirstPlay() );
 	}
 }

@@ -199,8 +199,14 @@ public class ScreenTests : PlayTest
 		Forward(); Forward(); Forward(); Forward();
 		Frames( 150 );
 		Assert.False( Shown( "AdsButton" ) );
+		// Seconds later the interval from the first result is not over.
 		Go( "Start", "Title" );
-		Data.SetLastTimeUnityAds( System.DateTime.Now.AddHours( -1 ) );
+		Forward(); Forward(); Forward(); Forward();
+		Frames( 150 );
+		Assert.False( Shown( "AdsButton" ) );
+		// The clock passes the interval.
+		Data.SetLastTimeUnityAds( System.DateTime.Now.AddHours( -1 ) ); GameData.GetInstance().Save();
+		Go( "Start", "Title" );
 		Forward(); Forward(); Forward(); Forward();
 		Frames( 150 );
 		Assert.True( Shown( "AdsButton" ) );
@@ -211,8 +217,13 @@ public class ScreenTests : PlayTest
 		Assert.Equal( coins + 100, Data.GetCoin() );
 		Assert.False( Shown( "AdsButton" ) );
 
+		// After a Clear (no time saved) the first play has no button, the next one has.
 		Go( "Start", "Title" );
-		Data.SetLastTimeUnityAds( System.DateTime.Now.AddHours( -1 ) );
+		Click( "Debug" ); Click( "Clear" ); Frames( 60 );
+		Forward(); Forward(); Forward(); Forward();
+		Frames( 150 );
+		Assert.False( Shown( "AdsButton" ) );
+		Go( "Start", "Title" );
 		Forward(); Forward(); Forward(); Forward();
 		Frames( 150 );
 		Application.internetReachability = NetworkReachability.NotReachable;
@@ -244,6 +255,10 @@ public class ScreenTests : PlayTest
 		Assert.True( Data.GetIsEndReview() );
 		Assert.Equal( coins + 300, Data.GetCoin() );
 		Assert.Contains( "store-link", Application.OpenedURLs.Last() );
+		// Back from the store: the bonus effect plays and the request goes.
+		Program.Command( "pause" ); Program.Command( "resume" );
+		Assert.NotNull( GameObject.Find( "Coin_Image" ).transform.Find( "Effect(Clone)" ) );
+		Assert.False( Shown( "Review" ) );
 	}
 
 	[Fact]

@@ -43,10 +43,11 @@ public class AdvertisingController : MonoBehaviour {
 			Player.GetPlayer ().SetLastTimeImobile (System.DateTime.Now);
 		}
 		// Resets the ad cooldown baseline once, then clears the flag so later starts keep the
-		// stored time.
+		// stored time; the baseline is saved so later loads of the save keep it.
 		if (Player.GetPlayer ().GetIsGetLastTime ()) {
 			Player.GetPlayer ().SetLastTimeUnityAds (System.DateTime.Now);
 			Player.GetPlayer ().SetIsGetLastTime (false);
+			GameData.GetInstance ().Save ();
 		}
 		if (Warning != null) {
 			Warning.SetActive (false);

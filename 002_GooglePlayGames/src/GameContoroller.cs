@@ -53,6 +53,11 @@ public class GameContoroller : MonoBehaviour
         {
             isStart = true;
             player.SetIsActive(true);
+            // 初回プレイの結果の後、次の走行から初回ではない
+            if (Player.GetPlayer().GetPlayCount() > 0)
+            {
+                Player.GetPlayer().SetIsFirstPlay(false);
+            }
         }
 
         if (isStart && !isEnd)
@@ -174,7 +179,6 @@ public class GameContoroller : MonoBehaviour
         data.SetTotalCoin(data.GetTotalCoin() + runCoin);
         data.SetPlayCount(data.GetPlayCount() + 1);
         data.SetTemPlayCount(data.GetTemPlayCount() + 1);
-        data.SetIsFirstPlay(false);
         GameData.GetInstance().Save();
 
         AchievementsManager achievements = AchievementsManager.GetInstance();
