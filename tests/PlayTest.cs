@@ -28,6 +28,8 @@ public abstract class PlayTest : EngineTest
 	protected static void Right() { Program.Swipe( 200, 300, 400, 300 ); Frames( 4 ); }
 	protected static void Left() { Program.Swipe( 400, 300, 200, 300 ); Frames( 4 ); }
 	protected static void Backward() { Program.Swipe( 270, 400, 270, 200 ); Frames( 4 ); }
+	/// <summary>A run four rows forward that stops on the bowman's row until the result shows.</summary>
+	protected static void PlayToTheResult() { Forward(); Forward(); Forward(); Forward(); Frames( 150 ); }
 	protected static void Click( string name, string which = null ) { Assert( Program.Click( name, which ), "no button " + name ); }
 
 	/// <summary>Clicks a button and waits for the scene it leads to.</summary>

@@ -168,8 +168,7 @@ public class RunTests : PlayTest
 		Go( "Start", "CharacterSelect" ); Go( "Record" ); Go( "Back" );
 		GooglePlayGames.PlayGamesPlatform games = GooglePlayGames.PlayGamesPlatform.Instance;
 		games.AchievementSteps.Clear();
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.Equal( "4", Text( "Score" ) );
 		GameData.GetInstance().Load();
 		Assert.Equal( 4, Data.GetPersonalBast() );
@@ -190,8 +189,7 @@ public class RunTests : PlayTest
 		Assert.False( Hero.GetIsActive() );
 
 		// A second run of the same length adds a play, not another best.
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.Equal( 4, games.AchievementSteps[ "ACHIEVEMENT_RUN_100" ] );
 		Assert.Equal( 20, games.AchievementSteps[ "ACHIEVEMENT_PLAY_10" ] );
 		Assert.False( Data.GetIsFirstPlay() );

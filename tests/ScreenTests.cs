@@ -149,8 +149,7 @@ public class ScreenTests : PlayTest
 	public void ShareTakesTheShotAndSharesTheScore()
 	{
 		Boot();
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Go( "Start", "Share" );
 		Assert.True( Shown( "NewRecord" ) );
 		Click( "ScreenShotButton" );
@@ -196,19 +195,16 @@ public class ScreenTests : PlayTest
 	public void AdBonusAfterTheIntervalAndNotOnTheFirstPlay()
 	{
 		Boot();
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.False( Shown( "AdsButton" ) );
 		// Seconds later the interval from the first result is not over.
 		Go( "Start", "Title" );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.False( Shown( "AdsButton" ) );
 		// The clock passes the interval.
 		Data.SetLastTimeUnityAds( System.DateTime.Now.AddHours( -1 ) ); GameData.GetInstance().Save();
 		Go( "Start", "Title" );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.True( Shown( "AdsButton" ) );
 		int coins = Data.GetCoin();
 		Click( "AdsButton" );
@@ -220,12 +216,10 @@ public class ScreenTests : PlayTest
 		// After a Clear (no time saved) the first play has no button, the next one has.
 		Go( "Start", "Title" );
 		Click( "Debug" ); Click( "Clear" ); Frames( 60 );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.False( Shown( "AdsButton" ) );
 		Go( "Start", "Title" );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Application.internetReachability = NetworkReachability.NotReachable;
 		Click( "AdsButton" );
 		Assert.True( Shown( "Warning" ) );
@@ -235,21 +229,18 @@ public class ScreenTests : PlayTest
 	public void ReviewRequestAfterEnoughPlays()
 	{
 		Boot();
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Assert.False( Shown( "Review" ) );
 		Data.SetPlayCount( 5 ); GameData.GetInstance().Save();
 		Go( "Start", "Title" );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		Click( "ReviewNo" );
 		Assert.Equal( 1, Data.GetCountLaterPush() );
 		Assert.False( Shown( "Review" ) );
 
 		Data.SetLastTimeReview( System.DateTime.UtcNow.AddHours( -2 ) ); Data.SetTemPlayCount( 3 ); GameData.GetInstance().Save();
 		Go( "Start", "Title" );
-		Forward(); Forward(); Forward(); Forward();
-		Frames( 150 );
+		PlayToTheResult();
 		int coins = Data.GetCoin();
 		Click( "ReviewYes" );
 		Assert.True( Data.GetIsEndReview() );
