@@ -70,12 +70,19 @@ public class FrameworkTests : PlayTest
 		// The first Title's menu has the screen scale too.
 		Assert.Equal( pause.transform.localScale, pause.GetParent().transform.localScale );
 		Assert.False( MenuManager.BootMenu( "Menu_Missing" ) );
+		Assert.False( MenuManager.BootMenu( "Menu_Pause" ) );
 
 		Program.Frames( 1 );
 		Input.PressKey( KeyCode.Escape );
 		Frames( 2 );
 		Assert.Null( MenuManager.GetMenu<Menu>( "Menu_Pause" ) );
-		Assert.NotNull( MenuManager.GetMenu<Menu>( "Menu_Battle" ) );
+		Menu battle = MenuManager.GetMenu<Menu>( "Menu_Battle" );
+		// Battle is the shown menu again: a dialog disables it, and closing the dialog keeps it shown.
+		MenuManager.BootCommonDialogOK( battle.gameObject, "OK?" );
+		Assert.False( battle.IsEnable() );
+		Click( "OK" );
+		Click( "Pause" );
+		Assert.Same( battle, MenuManager.GetMenu<Menu>( "Menu_Pause" ).GetParent() );
 		MenuManager.GetInstance().TerminateAll();
 		Frames( 1 );
 		Assert.Null( Object.FindObjectOfType<Menu_Battle>() );
@@ -156,6 +163,10 @@ public class FrameworkTests : PlayTest
 		caller.Caught = null;
 		Frames( 40 );
 		Assert.Null( caller.Caught );
+
+		child.GetComponent<UI_Button>().SetHide( true );
+		longTap.SetHide( true );
+		Assert.False( child.activeSelf || held.activeSelf );
 	}
 
 	[Fact]

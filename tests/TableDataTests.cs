@@ -31,10 +31,15 @@ public class TableDataTests : EngineTest
 		tdm.AddData( "rows", "<xml><Element><ID>3</ID><Name>gold</Name><Rate>10</Rate></Element>" +
 			"<Element><ID>1</ID><Name>bronze</Name><Rate>2</Rate><TDM-Control>A</TDM-Control></Element>" +
 			"<Element><ID>2</ID><TDM-Control>D</TDM-Control></Element>" +
-			"<Element><ID>4</ID><Name>ignored</Name><TDM-Control>X</TDM-Control></Element></xml>" );
-		// The cached rows give way to the added, replaced and deleted ones.
+			"<Element><ID>4</ID><Name>ignored</Name><TDM-Control>X</TDM-Control></Element>" +
+			"<Element><ID>key</ID><Name>text key</Name></Element>" +
+			"<Element><ID>5</ID><Name>huge</Name><Rate>99999999999</Rate></Element></xml>" );
+		// The cached rows give way to the added, replaced and deleted ones; a text ID is replaced
+		// too, and a value that doesn't fit its field is skipped.
 		Assert.Equal( "bronze", tdm.Find<Row>( "rows", "1" ).Name );
 		Assert.Null( tdm.Find<Row>( "rows", "2" ) );
+		Assert.Equal( "text key", Assert.Single( tdm.Search<Row>( "rows", "ID='key'" ) ).Name );
+		Assert.Equal( "huge", tdm.Find<Row>( "rows", "5" ).Name );
 		tdm.Flush();
 
 		string saved = File.ReadAllText( Path.Combine( DataPath, "table", "rows" ) );

@@ -116,26 +116,25 @@ namespace EvvaRio
 		public static bool BootMenu( string iMenuName )
 		{
 			//前のメニュー(表示中のメニュー)を記憶する.
-			if ( sCurrentMenu != null )
-			{
-				sPreviousMenu = sCurrentMenu;
-			}
+			Menu wPrevious = sCurrentMenu != null ? sCurrentMenu : sPreviousMenu;
 
-			//現在のメニューを更新する.
-			sCurrentMenu = GetMenu<Menu>( iMenuName, true );
-			if ( sCurrentMenu == null )
+			// The current and previous menus change only once the menu is made and is not the shown one.
+			Menu wMenu = GetMenu<Menu>( iMenuName, true );
+			if ( wMenu == null )
 			{
 				GameDebug.LogError( "Error: Fail Create Menu: " + iMenuName );
 				return false;
 			}
 			
-			// The previous menu has already been overwritten here, so booting the shown menu again
-			// leaves current and previous pointing at the same menu and returns false.
-			if ( sCurrentMenu.Equals( sPreviousMenu ) )
+			if ( wMenu.Equals( wPrevious ) )
 			{
 				GameDebug.Log( "Ignore booting" );
 				return false;
 			}
+
+			//現在のメニューを更新する.
+			sPreviousMenu = wPrevious;
+			sCurrentMenu = wMenu;
 
 			//メニューの起動.
 			sCurrentMenu.BootMenu( sPreviousMenu );
@@ -152,32 +151,31 @@ namespace EvvaRio
 		public static bool BootChildMenu( string iMenuName )
 		{
 			//前のメニュー(表示中のメニュー)を記憶する.
-			if ( sCurrentMenu != null )
-			{
-				sPreviousMenu = sCurrentMenu;
-			}
+			Menu wPrevious = sCurrentMenu != null ? sCurrentMenu : sPreviousMenu;
 
-			//現在のメニューを更新する.
-			sCurrentMenu = GetMenu<Menu>( iMenuName, true );
-			if (  sCurrentMenu == null )
+			// As in BootMenu, a failed call leaves the current and previous menus as they are.
+			Menu wMenu = GetMenu<Menu>( iMenuName, true );
+			if (  wMenu == null )
 			{
 				Debug.LogError( "Error: Fail Create ChildMenu: " + iMenuName);
 				return false;
 			}
 
-			// The parent is checked only after the child has been created and made current, so a
-			// failed call still leaves sCurrentMenu changed.
-			if ( sPreviousMenu == null )
+			if ( wPrevious == null )
 			{
 				Debug.LogError( "Error: Fail Create ChildMenu: Parent is disable" );
 				return false;
 			}
 
-			if ( sCurrentMenu.Equals( sPreviousMenu ) )
+			if ( wMenu.Equals( wPrevious ) )
 			{
 				Debug.Log( "Ignore booting itself as a child" );
 				return false;
 			}
+
+			//現在のメニューを更新する.
+			sPreviousMenu = wPrevious;
+			sCurrentMenu = wMenu;
 
 			//自分を前のメニューの子供として設定し、その後メニュー起動.
 			sCurrentMenu.BootChild( sPreviousMenu );
@@ -534,10 +532,12 @@ namespace EvvaRio
 				return;
 			}
 			
-			// Pops one level whatever name is given; the name only has to be a known key, not the
-			// current menu.
-			sCurrentMenu = sPreviousMenu;
-			sPreviousMenu = sPreviousMenu != null ? sPreviousMenu.GetParent() : null;
+			// Pops one level only when the current menu is the one closed.
+			if ( sCurrentMenu != null && sCurrentMenu.name == iName )
+			{
+				sCurrentMenu = sPreviousMenu;
+				sPreviousMenu = sPreviousMenu != null ? sPreviousMenu.GetParent() : null;
+			}
 			sMenuList.Remove( iName );
 		}	
 		

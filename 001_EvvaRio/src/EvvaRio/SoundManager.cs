@@ -134,7 +134,7 @@ namespace EvvaRio
             if (mBGMSound != null)
             {
                 // The old track is terminated before the new one loads, so a missing resource
-                // leaves silence and keeps the previous track number.
+                // leaves silence and no current track.
                 mBGMSound.Terminate();
                 mBGMSound = null;
             }
@@ -143,6 +143,7 @@ namespace EvvaRio
             GameObject origin = (GameObject)Resources.Load(string.Format(BGM_RESOURCE_PATH, (int)iBGM));
             if (origin == null)
             {
+                mCurrentBGM = BGM_TRACK.NONE;
                 return;
             }
 

@@ -150,8 +150,9 @@ namespace EvvaRio
 
             string rootPath = "/" + sRootNode;
             string itemPath = rootPath + "/" + sItemNode;
-            // The ID is put in without quotes, so this match expects numeric IDs.
+            // As in Find, numeric IDs are compared as numbers and other IDs as quoted strings.
             string condition = itemPath + "[" + sIdNode + "={0}]";
+            string textCondition = itemPath + "[" + sIdNode + "='{0}']";
 
             XmlNode root = save.SelectSingleNode(rootPath);
             XmlNodeList list = xml.SelectNodes(itemPath);
@@ -167,7 +168,8 @@ namespace EvvaRio
                 // and any other value is ignored.
                 string control = controlNode != null ? controlNode.InnerXml : "A"; //指定なしの場合は追加
 
-                XmlNode find = save.SelectSingleNode(string.Format(condition, id));
+                int numeric;
+                XmlNode find = save.SelectSingleNode(string.Format(int.TryParse(id, out numeric) ? condition : textCondition, id));
                 if (find == null)
                 {
                     if (control == "A")
@@ -408,7 +410,7 @@ namespace EvvaRio
                             instance,
                             Convert.ChangeType(converted, field.FieldType));
                     }
-                    catch (System.FormatException e)
+                    catch (Exception e)
                     {
                         GameDebug.Log(propertyName + " -> " + e.Message);
                     }

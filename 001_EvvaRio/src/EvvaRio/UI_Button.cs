@@ -33,8 +33,7 @@ namespace EvvaRio
 
         public void SetHide(bool iIsHide)
         {
-            // True makes the object active, so passing true shows the button despite the name.
-            mButton.gameObject.SetActive(iIsHide);
+            mButton.gameObject.SetActive(!iIsHide);
         }
 
         public bool IsEnable()

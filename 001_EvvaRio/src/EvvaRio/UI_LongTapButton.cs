@@ -37,7 +37,7 @@ namespace EvvaRio
 
         public void SetHide(bool iIsHide)
         {
-            mButton.gameObject.SetActive(iIsHide);
+            mButton.gameObject.SetActive(!iIsHide);
         }
 
         public bool IsEnable()
