@@ -31,6 +31,11 @@ public class RunTests : PlayTest
 			Assert.Contains( part, floors );
 		}
 		Assert.Contains( "Floor(Clone)", floors );
+
+		// A move that ends off the grid at negative x snaps to the nearest cell.
+		Hero.transform.position = new Vector3( -0.2f, 0, 0 );
+		Left();
+		Assert.Equal( -1f, Hero.transform.position.x, 3 );
 	}
 
 	[Fact]
@@ -95,6 +100,10 @@ public class RunTests : PlayTest
 	public void AChestNeedsAKeyAndGivesItsItem()
 	{
 		Boot();
+		// A chest whose items all need a longer run still gives one.
+		new TableDataManager().ReplaceData( "chest", "<xml><Element><ID>4</ID><ItemID>1103</ItemID><Rate>1</Rate></Element></xml>" );
+		Click( "Debug" ); Click( "Reload" );
+		Assert.True( System.Threading.Tasks.Task.Run( () => Frames( 60 ) ).Wait( 10000 ) );
 		Forward(); Forward(); Right(); Forward();
 		Right();
 		Assert.Equal( new Vector3( 1, 0, 3 ), Hero.transform.position );

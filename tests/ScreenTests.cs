@@ -72,6 +72,11 @@ public class ScreenTests : PlayTest
 		Assert.False( Shown( "Dialog" ) );
 		GameData.GetInstance().Load();
 		Assert.DoesNotContain( 1101, Data.GetnewItemsID() );
+
+		// A category's items are those of its ID, wherever it stands in the list.
+		new TableDataManager().AddData( "itemcategory", "<xml><Element><ID>0</ID><TDM-Control>D</TDM-Control></Element></xml>" );
+		SceneManager.RequestScene( "Collection" ); Frames( 60 );
+		Assert.Equal( "33.3%", Object.FindObjectsOfType<CategoryButton>().Single( b => b.nameText.text == "キャラクター" ).percentageText.text );
 	}
 
 	[Fact]
@@ -84,6 +89,9 @@ public class ScreenTests : PlayTest
 		Assert.True( Shown( "ButtonCover" ) );
 		Go( "Back" );
 		Click( "Debug" ); Click( "AddCoin" ); Click( "Reload" ); Frames( 60 );
+		// Rows of rate zero are out of the draw: only 1102 can come.
+		new TableDataManager().ReplaceData( "gacha", "<xml>" + string.Concat( Enumerable.Range( 1, 19 ).Select( i =>
+			"<Element><ID>" + i + "</ID><ItemID>1001</ItemID><Rate>0</Rate></Element>" ) ) + "<Element><ID>20</ID><ItemID>1102</ItemID><Rate>1</Rate></Element></xml>" );
 		Go( "Start", "Gacha" );
 		Assert.False( Shown( "ButtonCover" ) );
 		int owned = Data.GetAcquisitionItem().Count;
@@ -91,7 +99,8 @@ public class ScreenTests : PlayTest
 		Frames( 60 );
 		GameData.GetInstance().Load();
 		Assert.Equal( 0, Data.GetCoin() );
-		Assert.True( Data.GetAcquisitionItem().Count == owned + 1 || Data.GetAcquisitionNumber().Sum() == owned + 1 );
+		Assert.Equal( owned + 1, Data.GetAcquisitionItem().Count );
+		Assert.Contains( 1102, Data.GetAcquisitionItem() );
 		Program.Tap( 270, 480 );
 		Assert.True( Shown( "Dialog" ) );
 		if( Shown( "Select" ) )
@@ -212,6 +221,12 @@ public class ScreenTests : PlayTest
 		GameData.GetInstance().Load();
 		Assert.Equal( coins + 100, Data.GetCoin() );
 		Assert.False( Shown( "AdsButton" ) );
+		// Once the first ad is watched its icon is hidden, and a later check still shows the button.
+		Data.SetLastTimeUnityAds( System.DateTime.Now.AddHours( -1 ) ); GameData.GetInstance().Save();
+		Go( "Start", "Title" );
+		PlayToTheResult();
+		AdvertisingController.GetInstance().CheckUnityAdsTime();
+		Assert.True( Shown( "AdsButton" ) && !Shown( "FirstIcon" ) );
 
 		// After a Clear (no time saved) the first play has no button, the next one has.
 		Go( "Start", "Title" );
@@ -238,7 +253,7 @@ public class ScreenTests : PlayTest
 		Assert.Equal( 1, Data.GetCountLaterPush() );
 		Assert.False( Shown( "Review" ) );
 
-		Data.SetLastTimeReview( System.DateTime.UtcNow.AddHours( -2 ) ); Data.SetTemPlayCount( 3 ); GameData.GetInstance().Save();
+		Data.SetLastTimeReview( System.DateTime.UtcNow.AddDays( -1 ) ); Data.SetTemPlayCount( 3 ); GameData.GetInstance().Save();
 		Go( "Start", "Title" );
 		PlayToTheResult();
 		int coins = Data.GetCoin();

@@ -88,7 +88,8 @@ public class AdvertisingController : MonoBehaviour {
 			!Player.GetPlayer ().GetIsFirstPlay ()) {
 			if (Advertisement.isInitialized) {
 				unityAdsButton.SetActive (true);
-				GameObject.Find ("FirstIcon").SetActive(Player.GetPlayer ().GetIsFirstUnityAds ());
+				// Found under the button, since GameObject.Find misses the icon once it is hidden.
+				unityAdsButton.transform.Find ("FirstIcon").gameObject.SetActive(Player.GetPlayer ().GetIsFirstUnityAds ());
 			}else{
 				Advertisement.Initialize(gameID, isTestMode);
 			}
@@ -119,12 +120,12 @@ public class AdvertisingController : MonoBehaviour {
 			Debug.Log("Unity Ads Init.");
 		}
 
-		// isTimeCount blocks repeated presses until Update resets it; a second press shows the
-		// warning instead.
+		// isTimeCount blocks repeated presses until Update resets it, once an ad is shown; a
+		// second press shows the warning instead.
 		if(!isTimeCount && isNetworkError){
-			isTimeCount = true;
 				if (Advertisement.isInitialized) {
 					if(Advertisement.isReady()){
+						isTimeCount = true;
 						ShowOptions options = new ShowOptions();
 						options.pause = true;
 						// The coin bonus is granted for any show result, not only when the ad is
@@ -171,12 +172,8 @@ public class AdvertisingController : MonoBehaviour {
 	/// <param name="interaval">Interaval.</param>
 	private static bool IsTimeElapased (System.DateTime lastTime, 
 		System.DateTime nowTime, int interaval = 0){
-		// Builds a span from field differences only (day, hour, minute, second); months and years
-		// are ignored. Example: 10:58 to 11:01 gives 1 hour, so true.
-		System.TimeSpan ts = new System.TimeSpan(nowTime.Day - lastTime.Day,
-			nowTime.Hour - lastTime.Hour,
-			nowTime.Minute - lastTime.Minute,
-			nowTime.Second - lastTime.Second);
+		// The time passed between the two. Example: 10:58 to 11:01 gives 3 minutes.
+		System.TimeSpan ts = nowTime - lastTime;
 		// Any day difference, even a negative one, counts as elapsed.
 		if(ts.Days > 0 || ts.Days < 0){
 			return true;

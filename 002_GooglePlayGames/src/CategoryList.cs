@@ -54,8 +54,7 @@ public class CategoryList : MonoBehaviour {
 
                 foreach (Item item in items)
                 {
-                    // Items are matched against the loop index i, not the category's ID field.
-                    if (item.CategoryID == i)
+                    if (item.CategoryID == itemCategory[i].ID)
                     {
                         itemList.Add(item);
                     }
@@ -75,9 +74,8 @@ public class CategoryList : MonoBehaviour {
                     }
                 }
 
-                // Example: 3 owned out of 8 gives 37.5%. With no items in the category this
-                // divides by zero and yields a float NaN rather than throwing.
-                float collectionRate = ((float)acquisition / (float)itemList.Count) * 100f;
+                // Example: 3 owned out of 8 gives 37.5%; a category with no items shows 0%.
+                float collectionRate = itemList.Count > 0 ? ((float)acquisition / (float)itemList.Count) * 100f : 0f;
 
                 string collection = string.Format("{0:0.0}", collectionRate) + "%";
 

@@ -97,14 +97,14 @@ public class ChestController : MonoBehaviour {
         }
 
         // Picked on the frame after SetLength. Draws are rerolled until the item's Conditions is
-        // at most length, so if no item qualifies the loop never ends.
+        // at most length; if no item qualifies, the first draw stands.
         if (canSetDate)
         {
             canSetDate = false;
             System.Random rnd = new System.Random();
             int n = rnd.Next(itemList.Count);
             Debug.Log(itemData);
-            while (length < itemList[n].Conditions)
+            while (length < itemList[n].Conditions && itemList.Exists(item => item.Conditions <= length))
             {
                 n = rnd.Next(itemList.Count);
             }

@@ -17,6 +17,9 @@ public class CoinController : MonoBehaviour
     public int silverRange = 7; //ここ以下だったら銀貨
     public int goldRange = 10;//ここ以下だったら金貨
 
+    // One generator for every coin, so coins made in the same frame draw apart.
+    private static System.Random sRandom = new System.Random();
+
     void Start()
     {
 
@@ -35,7 +38,7 @@ public class CoinController : MonoBehaviour
             }
         }
         //たねシャッフル
-        System.Random impData = new System.Random();
+        System.Random impData = sRandom;
 
         int bgi = MAX_PERCENT;
         while (bgi > 1)
@@ -48,7 +51,7 @@ public class CoinController : MonoBehaviour
         }
 
         //たね抽選
-        System.Random rnd = new System.Random();
+        System.Random rnd = sRandom;
         int n = rnd.Next(MAX_PERCENT);
 
         //生成するかどうか

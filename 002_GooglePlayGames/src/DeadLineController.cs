@@ -112,6 +112,7 @@ public class DeadLineController : MonoBehaviour
     public void Attack()
     {
         audioSource.Stop();
+        audioSource.loop = false;
         audioSource.clip = attackSE;
         audioSource.Play();
         anima.Play(atkMotionName);

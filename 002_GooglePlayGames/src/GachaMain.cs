@@ -191,9 +191,7 @@ public class GachaMain : MonoBehaviour {
         }
     //ガチャ抽選
         System.Random gachaRnd = new System.Random();
-        // The index is picked from gacha.Count, not item.Count, so only the first gacha.Count
-        // slots of the shuffled pool can be drawn; the shuffle is what makes those slots random.
-        int gachaLottery = gachaRnd.Next(gacha.Count);
+        int gachaLottery = gachaRnd.Next(item.Count);
 
         List<int> acquisitionItem = Player.GetPlayer().GetAcquisitionItem();
         List<int> acquisitionNum = Player.GetPlayer().GetAcquisitionNumber();

@@ -28,9 +28,10 @@ public class HomingMagic : MonoBehaviour {
 	public void Attack(){
 		// Finds the player again if the references were lost; if it is still absent, the
 		// projectile is destroyed.
-		if(player == null || target == null){
-			player = GameObject.Find ("Player").GetComponent<PlayerController> ();
-			target = GameObject.Find ("Player").transform;
+		GameObject playerObject = (player == null || target == null) ? GameObject.Find ("Player") : null;
+		if(playerObject != null){
+			player = playerObject.GetComponent<PlayerController> ();
+			target = playerObject.transform;
 		}
 		if (player != null && target != null) {
 			mAttackObject = (GameObject)Instantiate (attackEffect);

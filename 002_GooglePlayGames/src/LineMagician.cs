@@ -147,7 +147,7 @@ public class LineMagician : EnemyContoroller {
 				myBar.transform.position = transform.position + new Vector3 (0, 1.5f, 0);
 
 				//rotation
-				myBar.transform.rotation = Quaternion.Euler (new Vector3 (0.0f, gameObject.transform.rotation.y, 0.0f));
+				myBar.transform.rotation = Quaternion.Euler (new Vector3 (0.0f, gameObject.transform.eulerAngles.y, 0.0f));
 
 				myBar.GetComponent<MagicBar> ().SetWaitTime (myStutas.WaitTime);
 

@@ -342,7 +342,8 @@ public class PlayerController : RCGPlayer
 					anima.SetBool(jumpKey, false);
 
 					// マスの調整
-					float adjustment = Math.Abs(thisTransform.position.x % Common.spaceSize);
+					// The distance past the cell to the left, also for negative x.
+					float adjustment = (thisTransform.position.x % Common.spaceSize + Common.spaceSize) % Common.spaceSize;
 					// While contactCounter is above 0 there is no snapping, because the log
 					// carries the player off the grid.
 					if (contactCounter <= 0)
@@ -438,6 +439,8 @@ public class PlayerController : RCGPlayer
 				
 				canJump = false;
 			}
+			// The tapped face returns after blinkTime also when no jump follows.
+			isBlink = isBlink || canAnimation;
 			isSeize = false;
 			touchObj = null;
 			canAnimation = false;
@@ -805,7 +808,7 @@ public class PlayerController : RCGPlayer
 		obj.transform.SetParent(transform, false);
 		obj.transform.position = transform.position;
 		obj.GetComponent<CoinCountEffect>().SetNumber(coins);
-		obj.GetComponent<CoinCountEffect>().SetRotaion(new Vector3(0, transform.rotation.y, 0));
+		obj.GetComponent<CoinCountEffect>().SetRotaion(new Vector3(0, transform.eulerAngles.y, 0));
 		if(coinNumber == null){
 			// コイン表示オブジェクトを取得
 			coinNumber = GameObject.Find("CoinText").GetComponent<CoinNumberController>();

@@ -23,8 +23,7 @@ public class ReviewsInduction : MonoBehaviour {
 				Debug.Log ("Initial notification");
 			}else if(secondPlayCount <= Player.GetPlayer().GetTemPlayCount()
 				&& Player.GetPlayer().GetCountLaterPush() > 0 ){
-				if(System.Math.Abs(Player.GetPlayer().GetLastTimeReview().Hour - 
-					System.DateTime.UtcNow.Hour) >= waitHore){
+				if((System.DateTime.UtcNow - Player.GetPlayer().GetLastTimeReview()).TotalHours >= waitHore){
 					Debug.Log ("The second and subsequent notification");
 					Player.GetPlayer().SetTemPlayCount(0);
 				}else{

@@ -13,11 +13,11 @@ public class ShareButtonController : MonoBehaviour
 	// Use this for initialization
 	void Start () {
 #if UNITY_IOS
-		if(android != null){
-			thisSprite.sprite = android;
+		if(ios != null){
+			thisSprite.sprite = ios;
 		}
 #elif UNITY_ANDROID
-		if(ios != null){
+		if(android != null){
 			thisSprite.sprite = android;
 		}
 #endif
