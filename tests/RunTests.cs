@@ -100,7 +100,8 @@ public class RunTests : PlayTest
 	public void AChestNeedsAKeyAndGivesItsItem()
 	{
 		Boot();
-		// A chest whose items all need a longer run still gives one.
+		// A chest whose items all need a longer run still gives one (a draw that never ends fails
+		// here instead of hanging the run).
 		new TableDataManager().ReplaceData( "chest", "<xml><Element><ID>4</ID><ItemID>1103</ItemID><Rate>1</Rate></Element></xml>" );
 		Click( "Debug" ); Click( "Reload" );
 		Assert.True( System.Threading.Tasks.Task.Run( () => Frames( 60 ) ).Wait( 10000 ) );
