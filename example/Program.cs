@@ -57,8 +57,8 @@ public static class Program
 	public static string FindResources()
 	{
 		DirectoryInfo dir = new DirectoryInfo( AppContext.BaseDirectory );
-		while( dir != null && !Directory.Exists( Path.Combine( dir.FullName, "002_GooglePlayGames" ) ) ) dir = dir.Parent;
-		return Path.Combine( dir != null ? dir.FullName : ".", "002_GooglePlayGames", "Resources" );
+		while( dir != null && !Directory.Exists( Path.Combine( dir.FullName, "GooglePlayGames", "Resources" ) ) ) dir = dir.Parent;
+		return Path.Combine( dir != null ? dir.FullName : ".", "GooglePlayGames", "Resources" );
 	}
 
 	public static void Frames( int n ) { for( int i = 0; i < n; i++ ) Host.Step(); }
