@@ -22,13 +22,13 @@ public class SceneManager
 	{
 		Player.GetPlayer().SetFormerSceneName( Application.loadedLevelName );
 
-		MenuManager wMenuManager = EL_Singleton<MenuManager>.GetInstance();
+		MenuManager wMenuManager = MenuManager.GetInstance();
 		if ( wMenuManager != null )
 		{
 			wMenuManager.TerminateAll();
 		}
 
-		ScreenFade wFade = EL_Singleton<ScreenFade>.GetInstance();
+		ScreenFade wFade = ScreenFade.GetInstance();
 		if ( iIsFade && wFade != null )
 		{
 			wFade.LoadScene( iName );

@@ -13,7 +13,7 @@ public class CategoryList : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        EL_Singleton<GameData>.GetInstance().Load();
+        GameData.GetInstance().Load();
 
         List<ItemCategory> itemCategory = new List<ItemCategory>();
         

@@ -28,7 +28,7 @@ public class CharacterSelectMain : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Saved data must be loaded before the player's owned items and saved page are read below.
-        EL_Singleton<GameData>.GetInstance().Load();
+        GameData.GetInstance().Load();
 
         List<Item> items = Item.GetItemList();
         List<ItemCategory> itemCategorys = ItemCategory.GetItemCategoryList();

@@ -151,7 +151,7 @@ public class ItemsView : MonoBehaviour {
             newItem.Remove(itemData.ID);
             Player.GetPlayer().SetnewItemsID(newItem);
             rarity.transform.localPosition = temp;
-            EL_Singleton<GameData>.GetInstance().Save();
+            GameData.GetInstance().Save();
         }
     }
 }

@@ -32,8 +32,8 @@ public class Menu_CharacterSelect : EvvaRio.Menu
         {
             // Authenticate is checked right away; if sign-in is not done yet, the first press does
             // nothing and Record opens only on a later press.
-            EL_Singleton<AchievementsManager>.GetInstance().Authenticate();
-            if (EL_Singleton<AchievementsManager>.GetInstance().IsAuthrized())
+            AchievementsManager.GetInstance().Authenticate();
+            if (AchievementsManager.GetInstance().IsAuthrized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

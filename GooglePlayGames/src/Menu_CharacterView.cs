@@ -27,7 +27,7 @@ public class Menu_CharacterView : EvvaRio.Menu {
             EvvaRio.Player.GetPlayer().SetCharacterID(isView);
             // The choice is saved before the animation, so it persists even if the scene is left
             // early.
-            EL_Singleton<EvvaRio.GameData>.GetInstance().PlayerDataSave();
+            EvvaRio.GameData.GetInstance().PlayerDataSave();
             selectAnimation.SetActive(true);
             selectAnimation.GetComponent<Animation>().Play();
             isSelect = true;

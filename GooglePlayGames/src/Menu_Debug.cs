@@ -12,7 +12,7 @@ public class Menu_Debug : EvvaRio.Menu
         if (iButton.name == "Clear")
         {
             EvvaRio.Player.GetPlayer().Clear();
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Reset();
+            EvvaRio.GameData.GetInstance().Reset();
             EvvaRio.Game.SetFirstLogin(true);
 
             string name = Application.loadedLevelName;
@@ -24,7 +24,7 @@ public class Menu_Debug : EvvaRio.Menu
         if (iButton.name == "AddCoin")
         {
             // Load reloads saved data first, so edits start from the stored state.
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Load();
+            EvvaRio.GameData.GetInstance().Load();
             int coin = EvvaRio.Player.GetPlayer().GetCoin();
 
             coin += 100;
@@ -34,11 +34,11 @@ public class Menu_Debug : EvvaRio.Menu
                 coin = 9999;
             }
             EvvaRio.Player.GetPlayer().SetCoin(coin);
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
         }
         if (iButton.name == "AddKey")
         {
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Load();
+            EvvaRio.GameData.GetInstance().Load();
             var list = EvvaRio.Player.GetPlayer().GetAcquisitionItem();
             var num = EvvaRio.Player.GetPlayer().GetAcquisitionNumber();
             bool isHaving = false;
@@ -72,7 +72,7 @@ public class Menu_Debug : EvvaRio.Menu
                 EvvaRio.Player.GetPlayer().SetAcquisitionItem(list);
                 EvvaRio.Player.GetPlayer().SetAcquisitionNumber(num);
             }
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
         }
 
         if (iButton.name == "AddAllChara")
@@ -115,7 +115,7 @@ public class Menu_Debug : EvvaRio.Menu
             }
             EvvaRio.Player.GetPlayer().SetAcquisitionItem(list);
             EvvaRio.Player.GetPlayer().SetAcquisitionNumber(num);
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
         }
         if (iButton.name == "ColliderOn")
         {

@@ -29,8 +29,8 @@ public class Menu_Gacha : EvvaRio.Menu
         // The scene opens only if sign-in has already completed when the check runs.
         if (iButton.name == "Record")
         {
-            EL_Singleton<AchievementsManager>.GetInstance().Authenticate();
-            if (EL_Singleton<AchievementsManager>.GetInstance().IsAuthrized())
+            AchievementsManager.GetInstance().Authenticate();
+            if (AchievementsManager.GetInstance().IsAuthrized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

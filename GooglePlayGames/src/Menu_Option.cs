@@ -48,7 +48,7 @@ public class Menu_Option : EvvaRio.Menu
                 muteButton.sprite = soundOff;
             }
             //保存--------------
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
 
             // The live audio is updated by hand because the saved volume alone does not change the
             // playing source; it becomes saved volume times the BGM's own volume.
@@ -86,7 +86,7 @@ public class Menu_Option : EvvaRio.Menu
                 // Leaving saves as well, so anything changed in the session is kept.
                 SceneManager.RequestScene("Title", true);
                 //データ保存--------------
-                EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+                EvvaRio.GameData.GetInstance().Save();
             }
 
             return true;
@@ -97,7 +97,7 @@ public class Menu_Option : EvvaRio.Menu
         if (iButton.name == "Sensitivity")
         {
             //感度データ取得--------
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Load();
+            EvvaRio.GameData.GetInstance().Load();
             // Load runs first so the stored value is the one toggled, not a stale copy in memory.
             bool isTablet = EvvaRio.Player.GetPlayer().GetIsTablet();
             //感度データ変更
@@ -115,7 +115,7 @@ public class Menu_Option : EvvaRio.Menu
                 modeText.text = modePhone;
             }
             //感度データ保存
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
             return true;
         }
         //-------------
@@ -124,7 +124,7 @@ public class Menu_Option : EvvaRio.Menu
         if (iButton.name == "Notification")
         {
             // Load runs first so the stored value is the one toggled, not a stale copy in memory.
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Load();
+            EvvaRio.GameData.GetInstance().Load();
             EvvaRio.Player.GetPlayer().SetCanPushNotification(!EvvaRio.Player.GetPlayer().GetCanPushNotification());
             Debug.Log("プッシュ通知　" + EvvaRio.Player.GetPlayer().GetCanPushNotification());
 
@@ -145,7 +145,7 @@ public class Menu_Option : EvvaRio.Menu
                 }
             }
             // No return here, so the base handler also runs after the toggle.
-            EL_Singleton<EvvaRio.GameData>.GetInstance().Save();
+            EvvaRio.GameData.GetInstance().Save();
         }
         //------------------
 
@@ -192,8 +192,8 @@ public class Menu_Option : EvvaRio.Menu
         //記録--------------
         if (iButton.name == "Record")
         {
-            EL_Singleton<AchievementsManager>.GetInstance().Authenticate();
-            if (EL_Singleton<AchievementsManager>.GetInstance().IsAuthrized())
+            AchievementsManager.GetInstance().Authenticate();
+            if (AchievementsManager.GetInstance().IsAuthrized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

@@ -16,13 +16,13 @@ public class Menu_Record : EvvaRio.Menu
         {
 
             // Opens the leaderboard with Common.googlePlayGameRankingID and stays on this scene.
-            EL_Singleton<AchievementsManager>.GetInstance().ShowLeaderBoard(Common.googlePlayGameRankingID);
+            AchievementsManager.GetInstance().ShowLeaderBoard(Common.googlePlayGameRankingID);
         }
 
         if (iButton.name == "Achievement")
         {
 
-            EL_Singleton<AchievementsManager>.GetInstance().ShowAchivement();
+            AchievementsManager.GetInstance().ShowAchivement();
         }
 
         // The branches below do not return, so the base handler also runs.

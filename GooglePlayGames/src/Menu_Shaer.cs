@@ -77,7 +77,7 @@ public class Menu_Shaer : EvvaRio.Menu
     {
         base.Start();
 
-        EL_Singleton<EvvaRio.SoundManager>.GetInstance().Play(EvvaRio.BGM_TRACK.bgm002);
+        EvvaRio.SoundManager.GetInstance().Play(EvvaRio.BGM_TRACK.bgm002);
 
         cameraController = GameObject.Find("CameraController");
         // Found before deactivation because GameObject.Find cannot find inactive objects.

@@ -94,7 +94,7 @@ public class ViewCharacterIcon : MonoBehaviour {
             SceneManager.RequestScene("CharacterView", true);
             newItem.Remove(data.ID);
             Player.GetPlayer().SetnewItemsID(newItem);
-            EL_Singleton<GameData>.GetInstance().Save();
+            GameData.GetInstance().Save();
         }
     }
 }

@@ -47,7 +47,7 @@ namespace EvvaRio
 			mIsBoot = false;
 			// A menu closed before its first frame must not register itself in Start.
 			enabled = false;
-			MenuManager wManager = EL_Singleton<MenuManager>.GetInstance();
+			MenuManager wManager = MenuManager.GetInstance();
 			if ( wManager != null )
 			{
 				wManager.TerminateMenu( name );
@@ -91,7 +91,7 @@ namespace EvvaRio
 		protected virtual void Start()
 		{
 			// シーンに置かれたメニューを登録する.
-			MenuManager wManager = EL_Singleton<MenuManager>.GetInstance();
+			MenuManager wManager = MenuManager.GetInstance();
 			if ( !mIsBoot && wManager != null && MenuManager.GetMenu<Menu>( name ) != this )
 			{
 				wManager.RegisterMenu( this );

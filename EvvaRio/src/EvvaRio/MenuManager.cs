@@ -190,7 +190,7 @@ namespace EvvaRio
     	/// </summary>
 		public static T_TYPE CreateUI<T_TYPE>( string iName ) where T_TYPE : Component
 		{
-			return CreateUI <T_TYPE> ( EL_Singleton<MenuManager>.GetInstance().transform, iName );
+			return CreateUI <T_TYPE> ( MenuManager.GetInstance().transform, iName );
 		}		
 		
 		/// <summary>
@@ -236,7 +236,7 @@ namespace EvvaRio
 			sLoadingUI = CreateUI<UI_Loading>( "UI_Loading" );
 			// Moves the loading UI under the screen fader so it draws with the fade layer, and
 			// SetAsLastSibling puts it on top.
-			sLoadingUI.transform.SetParent( EL_Singleton<ScreenFade>.GetInstance().transform );
+			sLoadingUI.transform.SetParent( ScreenFade.GetInstance().transform );
 			sLoadingUI.transform.localPosition = Vector3.zero;
 			sLoadingUI.transform.localRotation = Quaternion.identity;
 			sLoadingUI.transform.localScale = new Vector3( sScale.x, sScale.y, 1 );
@@ -284,7 +284,7 @@ namespace EvvaRio
 			}
 
 			//シーン最下層用のOKorキャンセルダイアログをメニューマネージャから取り出す.
-			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( EL_Singleton<MenuManager>.GetInstance().DIALOG_COMMON_NAME, true );
+			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( MenuManager.GetInstance().DIALOG_COMMON_NAME, true );
 			if ( wDialog == null )
 			{
 				return false;
@@ -336,7 +336,7 @@ namespace EvvaRio
 			}
 
 			//シーン最下層用のOKorキャンセルダイアログをメニューマネージャから取り出す.
-			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( EL_Singleton<MenuManager>.GetInstance().DIALOG_PURCHASE_NAME, true );
+			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( MenuManager.GetInstance().DIALOG_PURCHASE_NAME, true );
 			if ( wDialog == null )
 			{
 				return false;
@@ -358,7 +358,7 @@ namespace EvvaRio
 		public static bool IsBootPurchaseDialog()
 		{
 			//シーン最下層用のOKorキャンセルダイアログをメニューマネージャから取り出す.
-			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( EL_Singleton<MenuManager>.GetInstance().DIALOG_PURCHASE_NAME );
+			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( MenuManager.GetInstance().DIALOG_PURCHASE_NAME );
 			return wDialog != null && wDialog.IsBoot();
 		}
 		
@@ -394,7 +394,7 @@ namespace EvvaRio
 			}
 		
 			//シーン最下層用のOKorキャンセルダイアログをメニューマネージャから取り出す.
-			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( EL_Singleton<MenuManager>.GetInstance().DIALOG_QUIT_NAME, true );
+			UI_Dialog wDialog = MenuManager.GetMenu<UI_Dialog>( MenuManager.GetInstance().DIALOG_QUIT_NAME, true );
 			if ( wDialog == null )
 			{
 				return false;
@@ -586,13 +586,13 @@ namespace EvvaRio
 			// Runs fullscreen at a 15 Hz refresh request.
 			Screen.SetResolution( width, height, true, 15 );
 
-			RectTransform transform = EL_Singleton<MenuManager>.GetInstance().GetComponent<RectTransform>();
+			RectTransform transform = MenuManager.GetInstance().GetComponent<RectTransform>();
 			
 			// With 540x960, sScale is 540/640 = 0.84375 by 960/1136 ≈ 0.845.
 			sScale.x = (float)width / BASE_SCREEN_SIZE.x;
 			sScale.y = (float)height / BASE_SCREEN_SIZE.y;
 
-			CallResolutionAdjustments( EL_Singleton<MenuManager>.GetInstance().transform );
+			CallResolutionAdjustments( MenuManager.GetInstance().transform );
 		}
 
     	/// <summary>
@@ -619,8 +619,8 @@ namespace EvvaRio
 				}
 				// Child menus found in the scene are moved under the manager and pushed like
 				// booted menus, in hierarchy order.
-				wMenu.transform.SetParent( EL_Singleton<MenuManager>.GetInstance().transform );
-				EL_Singleton<MenuManager>.GetInstance().RegisterMenu( wMenu );
+				wMenu.transform.SetParent( MenuManager.GetInstance().transform );
+				MenuManager.GetInstance().RegisterMenu( wMenu );
 				CallResolutionAdjustments( wMenu.gameObject.GetComponent<RectTransform>() );
 			}
 		}

@@ -38,7 +38,7 @@ namespace EvvaRio
             }
             else
             {
-                EL_InputManager manager = EL_Singleton<EL_InputManager>.GetInstance();
+                EL_InputManager manager = EL_InputManager.GetInstance();
                 EL_InputManager.Touch touch;
                 // The dialog closes only once a touch that began is released, so a touch already
                 // held down when the fade ends does nothing.
