@@ -29,7 +29,7 @@ public class AdsCoinEffects : MonoBehaviour {
 	/// </summary>
 	public void createEffects(){
 		foreach(GameObject g in addCoinEffects){
-			GameObject obj = (GameObject)Instantiate(g);
+			GameObject obj = Instantiate(g);
 			obj.transform.SetParent(this.transform.parent);
 			obj.transform.position = setPosition;
 			obj.transform.localScale = this.transform.parent.localScale;

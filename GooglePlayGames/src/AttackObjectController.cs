@@ -41,7 +41,7 @@ public class AttackObjectController : MonoBehaviour {
 	}
 		
 	public void Attack(){
-		mAttackObject = (GameObject)Instantiate (attackEffect);
+		mAttackObject = Instantiate (attackEffect);
 		mAttackObject.transform.parent = this.transform;
 		mAttackObject.transform.position = transform.position;
 		float dir_y = 0f;

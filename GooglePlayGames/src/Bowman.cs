@@ -134,7 +134,7 @@ public class Bowman : EnemyContoroller {
 
 				} else {
 					//instantiate object
-					GameObject AttackManager = Instantiate (attackObject) as GameObject;
+					GameObject AttackManager = Instantiate (attackObject);
 					AttackManager.transform.parent = gameObject.transform;
 
 					AttackObjectController attackObjectController = AttackManager.GetComponent<AttackObjectController> ();

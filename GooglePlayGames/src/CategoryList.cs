@@ -48,7 +48,7 @@ public class CategoryList : MonoBehaviour {
             if (name != null && isCollect){
 
                 ContentsTransform.sizeDelta += new Vector2(0, ButtonSize.y);
-                RectTransform button = Instantiate(ButtonBase) as RectTransform;
+                RectTransform button = Instantiate(ButtonBase);
                 button.transform.SetParent(this.transform, false);
                 CategoryButton buttonScript = button.gameObject.GetComponent<CategoryButton>();
 

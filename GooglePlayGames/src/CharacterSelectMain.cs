@@ -84,7 +84,7 @@ public class CharacterSelectMain : MonoBehaviour {
         // hold more than the first. This throws when there are no characters.
         for (int i = 0; i < eachPageItems [0].Count; i++)
         {
-            GameObject icon = Instantiate(iconBase) as GameObject;
+            GameObject icon = Instantiate(iconBase);
             icon.transform.SetParent(this.transform, false);
             characterView.Add(icon.GetComponent<ViewCharacterIcon>());
 

@@ -73,7 +73,7 @@ public class CollectionMain : MonoBehaviour {
         // the category is empty.
         for (int i = 0; i < eachPageItems[0].Count; i++)
         {
-            GameObject icon = Instantiate(iconBase) as GameObject;
+            GameObject icon = Instantiate(iconBase);
             icon.transform.SetParent(this.transform, false);
 
             bool isGeted = false;

@@ -32,7 +32,7 @@ public class Dialog : MonoBehaviour {
         // single time and the flag is cleared.
         if (!anima.isPlaying && isGachaDialog)
         {
-            GameObject effect = Instantiate(gachaEffect) as GameObject;
+            GameObject effect = Instantiate(gachaEffect);
             effect.transform.SetParent(this.transform, false);
             effect.transform.position = this.transform.position;
             isGachaDialog = false;

@@ -14,7 +14,7 @@ public class DialogIcon : MonoBehaviour {
         {
             GameObject.Destroy(child.gameObject);
         }
-        iconObj = Instantiate(icon) as GameObject;
+        iconObj = Instantiate(icon);
         iconObj.transform.SetParent(this.transform, false);
         iconObj.transform.position = this.transform.position;
     }
@@ -25,7 +25,7 @@ public class DialogIcon : MonoBehaviour {
         {
             GameObject.Destroy(child.gameObject);
         }
-        iconObj = Instantiate(icon) as GameObject;
+        iconObj = Instantiate(icon);
         iconObj.transform.SetParent(this.transform, false);
         iconObj.transform.position = this.transform.position;
         if (scale != 1.0f)

@@ -68,7 +68,7 @@ public class EnemyContoroller : MonoBehaviour {
 		}
 
 		//load model
-		GameObject modelObj = (GameObject)Instantiate (Resources.Load (Common.characterModelPath + enemy.ModelName)) as GameObject;
+		GameObject modelObj = Instantiate (Resources.Load (Common.characterModelPath + enemy.ModelName)) as GameObject;
 		// With worldPositionStays false the model keeps its prefab-local transform; the next line
 		// then moves it to the parent's position.
 		modelObj.transform.SetParent (transform, false);

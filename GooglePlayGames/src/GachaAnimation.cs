@@ -30,7 +30,7 @@ public class GachaAnimation : MonoBehaviour {
 	public void StartAnimation () {
 
 		//アニメーション再生
-		GameObject newEffect = (GameObject)Instantiate (gachaEffect);
+		GameObject newEffect = Instantiate (gachaEffect);
 
 		newEffect.transform.SetParent (transform, false);
 		newEffect.transform.position = transform.position;

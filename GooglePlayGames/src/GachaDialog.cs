@@ -57,7 +57,7 @@ public class GachaDialog : MonoBehaviour {
 		// Runs once after the open animation finishes, then the flag is cleared.
 		if (!anima.isPlaying && isGachaDialog) {
 
-			GameObject newEffect = (GameObject)Instantiate (gachaEffect);
+			GameObject newEffect = Instantiate (gachaEffect);
 
 			newEffect.transform.SetParent (transform, false);
 			newEffect.transform.position = transform.position;

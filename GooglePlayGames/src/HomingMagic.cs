@@ -34,7 +34,7 @@ public class HomingMagic : MonoBehaviour {
 			target = playerObject.transform;
 		}
 		if (player != null && target != null) {
-			mAttackObject = (GameObject)Instantiate (attackEffect);
+			mAttackObject = Instantiate (attackEffect);
 			mAttackObject.transform.parent = this.transform;
 			mAttackObject.transform.position = transform.position;
 			float dir_y = 0f;
@@ -90,7 +90,7 @@ public class HomingMagic : MonoBehaviour {
 			// projectile leaves the bounds.
 			if (nowTime > limitTime) {
 				Destroy(mAttackObject);
-				mAttackObject = (GameObject)Instantiate (attackEffect02);
+				mAttackObject = Instantiate (attackEffect02);
 				mAttackObject.transform.parent = this.transform;
 				mAttackObject.transform.position = transform.position;
 			}
@@ -120,7 +120,7 @@ public class HomingMagic : MonoBehaviour {
 	/// </summary>
 	void InitMagic(){
 		Destroy(mAttackObject);
-		mAttackObject = (GameObject)Instantiate (attackEffect);
+		mAttackObject = Instantiate (attackEffect);
 		mAttackObject.transform.parent = this.transform;
 		mAttackObject.transform.position = transform.position;
 

@@ -131,7 +131,7 @@ public class HomingMagician : EnemyContoroller {
 					mySquare.SetActive (true);	
 
 				} else {
-					mySquare = Instantiate (magicSquare) as GameObject;
+					mySquare = Instantiate (magicSquare);
 					mySquare.transform.parent = gameObject.transform;
 					mySquare.transform.position = gameObject.transform.position;
 				}
@@ -140,7 +140,7 @@ public class HomingMagician : EnemyContoroller {
 				isPlayChantSE = true;
 
 				//timer instantiate
-				myBar = Instantiate (magicBar) as GameObject;				
+				myBar = Instantiate (magicBar);				
 				// A new bar is made on every attack and destroyed when the shot fires.
 				myBar.transform.SetParent (transform, false);
 				myBar.transform.position = transform.position + new Vector3 (0, 1.5f, 0);
@@ -194,7 +194,7 @@ public class HomingMagician : EnemyContoroller {
 					} else {
 
 						//instantiate object
-						GameObject AttackManager = Instantiate (attackObject) as GameObject;
+						GameObject AttackManager = Instantiate (attackObject);
 						AttackManager.transform.parent = gameObject.transform;
 
 						HomingMagic homingMagic = AttackManager.GetComponent<HomingMagic> ();

@@ -77,7 +77,7 @@ public class LineMagician : EnemyContoroller {
 		SetInitInterval ();
 
 		//instantiate warning effect
-		leakedMagic = Instantiate (warningEffect) as GameObject;
+		leakedMagic = Instantiate (warningEffect);
 		// The warning is created once and only toggled on and off afterwards.
 		leakedMagic.transform.SetParent (transform, false);
 		leakedMagic.transform.position = transform.position;
@@ -136,13 +136,13 @@ public class LineMagician : EnemyContoroller {
 					mySquare.SetActive (true);
 
 				} else {
-					mySquare = Instantiate (magicSquare) as GameObject;
+					mySquare = Instantiate (magicSquare);
 					mySquare.transform.parent = gameObject.transform;
 					mySquare.transform.position = gameObject.transform.position;
 				}
 
 				//timer instantiate
-				myBar = Instantiate (magicBar) as GameObject;				
+				myBar = Instantiate (magicBar);				
 				myBar.transform.SetParent (transform, false);
 				myBar.transform.position = transform.position + new Vector3 (0, 1.5f, 0);
 
@@ -219,7 +219,7 @@ public class LineMagician : EnemyContoroller {
 				if (isFind) {
 
 					//instantiate object
-					GameObject AttackManager = Instantiate (attackObject) as GameObject;
+					GameObject AttackManager = Instantiate (attackObject);
 					AttackManager.transform.parent = gameObject.transform;
 
 					LineMagic lineMagic = AttackManager.GetComponent<LineMagic> ();

@@ -61,7 +61,7 @@ public class Magic : MonoBehaviour {
 
 		// The square and decision objects are created once and reused, toggled with SetActive.
 		if (magicSquare == null) {
-			magicSquare = (GameObject)Instantiate (square);
+			magicSquare = Instantiate (square);
 		}
 		magicSquare.SetActive(true);
 		magicSquare.transform.parent = this.transform;
@@ -70,11 +70,11 @@ public class Magic : MonoBehaviour {
 
 	public void Attack(){
 		audioSource.Play ();
-		magiObj = (GameObject)Instantiate (effect);
+		magiObj = Instantiate (effect);
 		magiObj.transform.parent = this.transform;
 		magiObj.transform.position = transform.position;
 		if (decObj == null) {
-			decObj = (GameObject)Instantiate (decision);	
+			decObj = Instantiate (decision);	
 		}
 		decObj.SetActive (true);
 		decObj.transform.parent = this.transform;

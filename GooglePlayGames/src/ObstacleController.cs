@@ -14,7 +14,7 @@ public class ObstacleController : MonoBehaviour
         if (gObj != null)
         {
             // モデルを複製
-            GameObject go = Instantiate(gObj) as GameObject;
+            GameObject go = Instantiate(gObj);
             // Passing false keeps the model's local transform, so it sits relative to this
             // obstacle, not at its world position.
             go.transform.SetParent(this.transform, false);

@@ -182,13 +182,13 @@ public class PlayerController : RCGPlayer
 		charaTex = skinRenderer.material.mainTexture;
 		
 		// ターゲットマーカー生成
-		targetMarker = Instantiate(targetIcon) as GameObject;
+		targetMarker = Instantiate(targetIcon);
 		// worldPositionStays false keeps the prefab's local offset relative to the player.
 		targetMarker.transform.SetParent(transform, false);
 		targetMarker.SetActive(false);
 		
 		// 鍵必要マーカー生成
-		keyMarker = Instantiate(keyEmotion) as GameObject;
+		keyMarker = Instantiate(keyEmotion);
 		keyMarker.transform.SetParent(transform, false);
 		keyMarker.SetActive(false);
 		
@@ -263,7 +263,7 @@ public class PlayerController : RCGPlayer
 					coinEffectTime = 0;
 					coinEffectCount -= 1;
 					
-					GameObject obj = Instantiate(addCoinEffect) as GameObject;
+					GameObject obj = Instantiate(addCoinEffect);
 					obj.transform.SetParent(transform, false);
 				}
 			}
@@ -609,7 +609,7 @@ public class PlayerController : RCGPlayer
 					}
 					
 					// 川に落ちた時のエフェクトを再生
-					obj = Instantiate (dieEffectRiver) as GameObject;
+					obj = Instantiate (dieEffectRiver);
 					obj.transform.SetParent (transform, false);
 					obj.transform.position = transform.position;
 					
@@ -626,7 +626,7 @@ public class PlayerController : RCGPlayer
 				isActive = false;
 
 				// 火炎魔法のエフェクトを再生
-				obj = Instantiate(dieEffectMagicFlame) as GameObject;
+				obj = Instantiate(dieEffectMagicFlame);
 				obj.transform.SetParent(characterEffectController.transform, false);
 				obj.transform.position = characterEffectController.transform.position;
 				
@@ -647,7 +647,7 @@ public class PlayerController : RCGPlayer
 				isActive = false;
 				
 				// 雷魔法のエフェクトを再生
-				obj = Instantiate(dieEffectMagicThunder) as GameObject;
+				obj = Instantiate(dieEffectMagicThunder);
 				obj.transform.SetParent(characterEffectController.transform, false);
 				obj.transform.position = characterEffectController.transform.position;
 				
@@ -666,7 +666,7 @@ public class PlayerController : RCGPlayer
 				anima.SetBool(jumpKey, false);
 				
 				// 斬激のエフェクトを再生
-				obj = Instantiate(dieEffectSlash) as GameObject;
+				obj = Instantiate(dieEffectSlash);
 				obj.transform.SetParent (transform, false);
 				obj.transform.position = characterEffectController.transform.position;
 				
@@ -684,7 +684,7 @@ public class PlayerController : RCGPlayer
 				anima.SetBool(jumpKey, false);
 				
 				// クロスボウが命中した時のエフェクトを再生
-				obj = Instantiate(dieEffectArrow) as GameObject;
+				obj = Instantiate(dieEffectArrow);
 				obj.transform.SetParent (transform, false);
 				obj.transform.position = transform.position + new Vector3(0.0f, 0.5f, 0.0f);
 				
@@ -707,7 +707,7 @@ public class PlayerController : RCGPlayer
 				audioSouce.Play();
 				
 				// 川に落ちた時のエフェクトを再生
-				obj = Instantiate (dieEffectRiver) as GameObject;
+				obj = Instantiate (dieEffectRiver);
 				obj.transform.SetParent (transform, false);
 				obj.transform.position = transform.position;
 				
@@ -721,7 +721,7 @@ public class PlayerController : RCGPlayer
 				isActive = false;
 				
 				// ライン外に落ちて死んだ時のエフェクトを再生
-				obj = Instantiate(dieEffectSlash) as GameObject;
+				obj = Instantiate(dieEffectSlash);
 				obj.transform.SetParent(transform, false);
 				obj.transform.position = characterEffectController.transform.position;
 				
@@ -760,7 +760,7 @@ public class PlayerController : RCGPlayer
 			// counters are persisted once.
 			if(isDie){
 				// 死んだ時のエフェクトを再生
-				GameObject ob = Instantiate(dieEffectCommon) as GameObject;
+				GameObject ob = Instantiate(dieEffectCommon);
 				ob.transform.SetParent(transform, false);
 				ob.transform.position = transform.position;
 				
@@ -804,7 +804,7 @@ public class PlayerController : RCGPlayer
 		coinEffectCount += coins;
 		
 		// コイン獲得数画像を生成
-		GameObject obj = Instantiate(addCoinCount) as GameObject;
+		GameObject obj = Instantiate(addCoinCount);
 		obj.transform.SetParent(transform, false);
 		obj.transform.position = transform.position;
 		obj.GetComponent<CoinCountEffect>().SetNumber(coins);
@@ -836,7 +836,7 @@ public class PlayerController : RCGPlayer
 			// 当たった物がアイテムだったら
 			if(collider.tag == "Item"){
 				GameObject itemModel = collider.transform.gameObject.GetComponent<ItemObjectController>().GetItemModel();
-				GameObject obj = Instantiate(addItemEffect) as GameObject;
+				GameObject obj = Instantiate(addItemEffect);
 				obj.transform.SetParent(transform, false);
 				obj.transform.position = transform.position + new Vector3(0, Common.spaceSize, 0);
 				obj.GetComponent<ItemEffectController>().SetItemObject(itemModel);
@@ -845,7 +845,7 @@ public class PlayerController : RCGPlayer
 			// 取ったチェストがアイテムだったら
 			if(collider.tag == "Chest" && collider.transform.gameObject.GetComponent<ChestController>().GetIsOpen()){
 				GameObject itemModel = collider.transform.gameObject.GetComponent<ChestController>().GetItemModel();
-				GameObject obj = Instantiate(addItemEffect) as GameObject;
+				GameObject obj = Instantiate(addItemEffect);
 				obj.transform.SetParent(transform, false);
 				obj.transform.position = transform.position + new Vector3(0, Common.spaceSize, 0);
 				obj.GetComponent<ItemEffectController>().SetItemObject(itemModel);
@@ -1016,7 +1016,7 @@ public class PlayerController : RCGPlayer
 		}
 		
 		// 川に落ちた時のエフェクトを再生
-		GameObject obj = Instantiate (dieEffectRiver) as GameObject;
+		GameObject obj = Instantiate (dieEffectRiver);
 		obj.transform.SetParent (transform, false);
 		obj.transform.position = transform.position;
 	}

@@ -151,7 +151,7 @@ public class RangeMagician : EnemyContoroller {
 
 				//magic circle
 				if (!mySquare) {
-					mySquare = Instantiate (magicionSquare)as GameObject;
+					mySquare = Instantiate (magicionSquare);
 					mySquare.transform.parent = gameObject.transform;
 				}
 
@@ -163,7 +163,7 @@ public class RangeMagician : EnemyContoroller {
 
 
 				//timer instantiate
-				myBar = Instantiate (magicBar) as GameObject;
+				myBar = Instantiate (magicBar);
 				myBar.transform.SetParent (transform, false);
 				myBar.transform.position = transform.position + new Vector3 (0, 1.5f, 0);
 

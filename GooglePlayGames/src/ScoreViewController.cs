@@ -72,7 +72,7 @@ public class ScoreViewController : MonoBehaviour
 					}
 					// スコアに対してのエフェクトを発生させる
 					foreach(GameObject effect in effects){
-						GameObject obj = Instantiate(effect) as GameObject;
+						GameObject obj = Instantiate(effect);
 						obj.transform.SetParent(transform);
 						obj.transform.position = transform.position;
 					}

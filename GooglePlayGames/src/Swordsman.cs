@@ -55,7 +55,7 @@ public class Swordsman : EnemyContoroller {
 
 				// The effect is instantiated each attack and destroyed when the state returns to
 				// wait.
-				effect = Instantiate(attackEffect) as GameObject;
+				effect = Instantiate(attackEffect);
 				effect.transform.SetParent (transform, false);
 
 				//timer initialized

@@ -88,17 +88,17 @@ namespace EvvaRio {
 		public static float GetRate( int iValue, float iMaxValue ) {
 			if( iMaxValue == 0 ) return 0.0f;
 
-			return (float) iValue / iMaxValue;
+			return iValue / iMaxValue;
 		}
 		public static float GetRate( float iValue, float iMaxValue ) {
 			if( iMaxValue == 0 ) return 0.0f;
 
-			return (float) iValue / iMaxValue;
+			return iValue / iMaxValue;
 		}
 		public static float GetRate( float iValue, int iMaxValue ) {
 			if( iMaxValue == 0 ) return 0.0f;
 
-			return (float) iValue / iMaxValue;
+			return iValue / iMaxValue;
 		}
 
 		//-----------

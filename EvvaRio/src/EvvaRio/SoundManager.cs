@@ -148,7 +148,7 @@ namespace EvvaRio
             }
 
             //BGM再生
-            GameObject prefab = (GameObject)Instantiate(origin);
+            GameObject prefab = Instantiate(origin);
             if (prefab != null)
             {
                 //BGMトラック番号を保存
@@ -185,7 +185,7 @@ namespace EvvaRio
                 return;
             }
 
-            GameObject prefab = (GameObject) Instantiate(origine);
+            GameObject prefab = Instantiate(origine);
             if (prefab != null)
             {
                 prefab.transform.parent = SEs;

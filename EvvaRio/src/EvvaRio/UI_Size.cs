@@ -42,7 +42,7 @@ namespace EvvaRio
                 case AdjustType.WIDTH:
                     // For example, width 1.25 gives rate 0.8 on x; HEIGHT with 0.8 sets y to 0.8
                     // times the base scale.
-                    mRate = 1.0f / (float)iScaleWidth;
+                    mRate = 1.0f / iScaleWidth;
                     break;
                 case AdjustType.HEIGHT:
                     mRate = iScaleWidth;
