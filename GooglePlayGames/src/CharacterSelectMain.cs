@@ -34,7 +34,7 @@ public class CharacterSelectMain : MonoBehaviour {
         List<ItemCategory> itemCategorys = ItemCategory.GetItemCategoryList();
 
         //プレイヤー情報から現在持っているアイテムを取得
-        acquisitionItemID = Player.GetPlayer().GetAcquisitionItem(); ;
+        acquisitionItemID = Player.GetPlayer().GetAcquisitionItem();
 
         // Stays 0 when no category matches, so the lookup below then collects only items whose
         // CategoryID is 0.

@@ -38,21 +38,18 @@ public class CoinController : MonoBehaviour
             }
         }
         //たねシャッフル
-        System.Random impData = sRandom;
-
         int bgi = MAX_PERCENT;
         while (bgi > 1)
         {
             bgi--;
-            int bgj = impData.Next(bgi + 1);
+            int bgj = sRandom.Next(bgi + 1);
             bool temp = randomData[bgj];
             randomData[bgj] = randomData[bgi];
             randomData[bgi] = temp;
         }
 
         //たね抽選
-        System.Random rnd = sRandom;
-        int n = rnd.Next(MAX_PERCENT);
+        int n = sRandom.Next(MAX_PERCENT);
 
         //生成するかどうか
         if (randomData[n] == false)

@@ -98,12 +98,9 @@ public class DeadLineController : MonoBehaviour
                 anima.SetInteger(leftMove, 2);
             }
 
-            //移動後にamomuを実行
-            float amou;
             // Moves sideways by the accumulated offset scaled by deltaTime, so it closes on the
             // player's x gradually.
-            amou = amountMovement * Time.deltaTime;
-            transform.position += new Vector3(amou, 0, 0);
+            transform.position += new Vector3(amountMovement * Time.deltaTime, 0, 0);
 
             temPlayerPos = player.position;
         }

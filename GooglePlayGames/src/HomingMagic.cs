@@ -45,9 +45,7 @@ public class HomingMagic : MonoBehaviour {
 			}
 			mAttackObject.transform.rotation = Quaternion.Euler (0, dir_y, 0);
 			// Points at the player once at launch; Update then steers toward the player.
-			Vector3 temp_position = target.position - transform.position ;
-			Quaternion temp_lookRotation = Quaternion.LookRotation (temp_position);
-			transform.rotation = temp_lookRotation;
+			transform.rotation = Quaternion.LookRotation (target.position - transform.position);
 			// Passes the homing duration to the player.
 			player.SetTargetTime(limitTime);
 		}else{

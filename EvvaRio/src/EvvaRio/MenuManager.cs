@@ -586,8 +586,6 @@ namespace EvvaRio
 			// Runs fullscreen at a 15 Hz refresh request.
 			Screen.SetResolution( width, height, true, 15 );
 
-			RectTransform transform = MenuManager.GetInstance().GetComponent<RectTransform>();
-			
 			// With 540x960, sScale is 540/640 = 0.84375 by 960/1136 ≈ 0.845.
 			sScale.x = (float)width / BASE_SCREEN_SIZE.x;
 			sScale.y = (float)height / BASE_SCREEN_SIZE.y;
