@@ -29,9 +29,9 @@ public class Menu_Debug : EvvaRio.Menu
 
             coin += 100;
             // Coins are capped at 9999, e.g. 9950 + 100 becomes 9999.
-            if (coin > 9999)
+            if (coin > Common.maxCoin)
             {
-                coin = 9999;
+                coin = Common.maxCoin;
             }
             EvvaRio.Player.GetPlayer().SetCoin(coin);
             EvvaRio.GameData.GetInstance().Save();
@@ -59,9 +59,9 @@ public class Menu_Debug : EvvaRio.Menu
             {
                 num[cnt] += 10;
                 // Key count is capped at 99, e.g. 95 + 10 becomes 99.
-                if (num[cnt] > 99)
+                if (num[cnt] > Common.maxItems)
                 {
-                    num[cnt] = 99;
+                    num[cnt] = Common.maxItems;
                 }
                 EvvaRio.Player.GetPlayer().SetAcquisitionNumber(num);
             }
