@@ -375,7 +375,7 @@ public static class Scenes
 			AcquisitionList list = UI( "Items", menu ).AddComponent<AcquisitionList>();
 			list.icon = sResultIcon;
 			Dialog dialog = DialogObject( menu, list.gameObject );
-			Tap( dialog.transform, "Close", dialog.DeleteRisulteDialog );
+			Tap( dialog.transform, "Close", dialog.DeleteResultDialog );
 			dialog.gameObject.SetActive( false );
 			list.dialog = dialog.gameObject;
 

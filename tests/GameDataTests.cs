@@ -12,7 +12,7 @@ public class GameDataTests : EngineTest
 
 		var categories = ItemCategory.GetItemCategoryList();
 		for( int i = 0; i < categories.Count; i++ ) Assert.Equal( i, categories[ i ].ID );
-		Assert.Equal( Common.playerCharacterCategoryName, ItemCategory.GetItemCotegory( 1 ).Category );
+		Assert.Equal( Common.playerCharacterCategoryName, ItemCategory.GetItemCategory( 1 ).Category );
 		Assert.NotNull( Item.GetItem( 2101 ) );
 		Assert.Equal( 1, Item.GetItem( new GameObject( "save" ).AddComponent<GameData>().FirstCharacterID ).CategoryID );
 		Assert.NotEmpty( GameString.GetString( "Tweet_Hashtag" ) );

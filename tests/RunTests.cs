@@ -120,7 +120,7 @@ public class RunTests : PlayTest
 		Assert.True( chest.GetIsOpen() );
 		Right();
 		int id = Assert.Single( Run.GetRunItems() );
-		Assert.Equal( 1, Data.GetOpneChestCoutn() );
+		Assert.Equal( 1, Data.GetOpenChestCount() );
 		Assert.Contains( id, Data.GetAcquisitionItem() );
 		if( Item.GetItem( id ).CategoryID == 1 ) Assert.Equal( id, Data.GetLastOpenCharacter() );
 	}
@@ -181,7 +181,7 @@ public class RunTests : PlayTest
 		PlayToTheResult();
 		Assert.Equal( "4", Text( "Score" ) );
 		GameData.GetInstance().Load();
-		Assert.Equal( 4, Data.GetPersonalBast() );
+		Assert.Equal( 4, Data.GetPersonalBest() );
 		Assert.True( Data.GetIsNewRecord() );
 		Assert.Equal( 1, Data.GetPlayCount() );
 		Assert.True( Data.GetIsFirstPlay() );

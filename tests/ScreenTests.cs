@@ -12,7 +12,7 @@ public class ScreenTests : PlayTest
 	public void CharacterSelectPagesWrapAndOpensOwnedCharacters()
 	{
 		Boot();
-		Data.GetnewItemsID().Add( 1101 );
+		Data.GetNewItemsID().Add( 1101 );
 		Go( "Start", "CharacterSelect" );
 		Assert.Equal( "1/2", Text( "Page" ) );
 		Assert.True( Shown( "New" ) );
@@ -56,7 +56,7 @@ public class ScreenTests : PlayTest
 	public void CollectionShowsRatesAndOwnedItemDetails()
 	{
 		Boot();
-		Data.GetnewItemsID().Add( 1101 );
+		Data.GetNewItemsID().Add( 1101 );
 		Go( "Start", "Collection" );
 		Assert.Equal( "16.7%", Text( "Rate" ) );
 		Assert.Contains( "33.3%", Object.FindObjectsOfType<CategoryButton>().Select( b => b.percentageText.text ) );
@@ -71,7 +71,7 @@ public class ScreenTests : PlayTest
 		Click( "Close" );
 		Assert.False( Shown( "Dialog" ) );
 		GameData.GetInstance().Load();
-		Assert.DoesNotContain( 1101, Data.GetnewItemsID() );
+		Assert.DoesNotContain( 1101, Data.GetNewItemsID() );
 
 		// A category's items are those of its ID, wherever it stands in the list.
 		new TableDataManager().AddData( "itemcategory", "<xml><Element><ID>0</ID><TDM-Control>D</TDM-Control></Element></xml>" );
@@ -107,7 +107,7 @@ public class ScreenTests : PlayTest
 		{
 			Go( "SelectYes" );
 			Assert.Equal( "Title", Application.loadedLevelName );
-			Assert.Equal( Data.GetnewItemsID().Last(), Data.GetCharacterID() );
+			Assert.Equal( Data.GetNewItemsID().Last(), Data.GetCharacterID() );
 		}
 	}
 

@@ -187,7 +187,7 @@ public class AchieveController
             case (int)achieveCategoryNumber.eMileage:
                 // Count-type goals divide a stat by the target in Conditions: 150 m against a
                 // target of 300 gives 50.
-                rate = ((float)(Player.GetPlayer().GetPersonalBast()) / float.Parse(achieve.Conditions)) * 100;
+                rate = ((float)(Player.GetPlayer().GetPersonalBest()) / float.Parse(achieve.Conditions)) * 100;
                 break;
             case (int)achieveCategoryNumber.eTotalMileage:
                 rate = ((float)(Player.GetPlayer().GetTotalScore()) / float.Parse(achieve.Conditions)) * 100;
@@ -271,7 +271,7 @@ public class AchieveController
                 break;
 
             case (int)achieveCategoryNumber.eOpenChest:
-                rate = ((float)(Player.GetPlayer().GetOpneChestCoutn()) / float.Parse(achieve.Conditions)) * 100;
+                rate = ((float)(Player.GetPlayer().GetOpenChestCount()) / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeWind:

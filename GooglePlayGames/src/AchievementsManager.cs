@@ -46,7 +46,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// 認証されているかどうか取得
     /// </summary>
     /// <returns>認証されているかどうか(true→認証されている, false→認証されていない)</returns>
-    public bool IsAuthrized()
+    public bool IsAuthorized()
     {
         // This reads the platform's sign-in state, not mIsAuthenticated.
         if (Social.localUser == null)
@@ -58,7 +58,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// <summary>
     /// 認証しているかどうか取得する
     /// </summary>
-    public bool IsAuthrizing()
+    public bool IsAuthorizing()
     {
         return true;
     }
@@ -67,7 +67,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// </summary>
     public void ShowLeaderBoard(string iBoardID)
     {
-        if (!IsAuthrized())
+        if (!IsAuthorized())
         {
             return;
         }
@@ -76,7 +76,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     }
     public void SendScore(string iBoardID, long score)
     {
-        if (!IsAuthrized())
+        if (!IsAuthorized())
         {
             return;
         }
@@ -90,23 +90,23 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// <summary>
     /// 自分のリーダーボード状態リクエスト
     /// </summary>
-    public void RequestOwnLeaderBoardStateGlobalWeekly(string iLeaderBoadID)
+    public void RequestOwnLeaderBoardStateGlobalWeekly(string iLeaderBoardID)
     {
-        RequestOwnLeaderBoardState(iLeaderBoadID, LeaderBoardUserScope.GLOBAL, LeaderBoardTimeScope.WEEKLY);
+        RequestOwnLeaderBoardState(iLeaderBoardID, LeaderBoardUserScope.GLOBAL, LeaderBoardTimeScope.WEEKLY);
     }
     /// <summary>
     /// AllTimeリクエスト
     /// </summary>
-    public void RequestOwnLeaderBoardStateGlobalAllTime(string iLeaderBoadID)
+    public void RequestOwnLeaderBoardStateGlobalAllTime(string iLeaderBoardID)
     {
-        RequestOwnLeaderBoardState(iLeaderBoadID, LeaderBoardUserScope.GLOBAL, LeaderBoardTimeScope.ALLTIME);
+        RequestOwnLeaderBoardState(iLeaderBoardID, LeaderBoardUserScope.GLOBAL, LeaderBoardTimeScope.ALLTIME);
     }
     /// <summary>
     /// 自分のリーダーボードの状態を取得する
     /// </summary>
-    public void RequestOwnLeaderBoardState(string iLeaderboadID, LeaderBoardUserScope iUserScope, LeaderBoardTimeScope iTimeScope)
+    public void RequestOwnLeaderBoardState(string iLeaderBoardID, LeaderBoardUserScope iUserScope, LeaderBoardTimeScope iTimeScope)
     {
-        if (!IsAuthrized())
+        if (!IsAuthorized())
         {
             return;
         }
@@ -127,7 +127,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// <summary>
     /// 実績表示
     /// </summary>
-    public void ShowAchivement()
+    public void ShowAchievement()
     {
         Social.ShowAchievementsUI();
     }
@@ -167,7 +167,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
         }
         Debug.Log(success + " Rank :" + rank);
         // コールバック
-        ReceiveOwnReaderBoardEvent.Invoke(success, rank);
+        ReceiveOwnLeaderBoardEvent.Invoke(success, rank);
     }
 
     /// <summary>
@@ -177,7 +177,7 @@ public class AchievementsManager : EL_Singleton<AchievementsManager>
     /// long rank = 0;
     /// </summary>
     /// <returns>引数：bool - 成功したかどうか , long - 順位</returns>
-    public static DelegateEvent<bool, long> ReceiveOwnReaderBoardEvent = new DelegateEvent<bool, long>(delegate (bool iResult, long iRank) { });
+    public static DelegateEvent<bool, long> ReceiveOwnLeaderBoardEvent = new DelegateEvent<bool, long>(delegate (bool iResult, long iRank) { });
 
     // ネイティブ実績機能呼び出し
     [DllImport("__Internal")]

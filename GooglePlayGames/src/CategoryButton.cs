@@ -23,7 +23,7 @@ public class CategoryButton : MonoBehaviour {
     {
         categoryID = id;
 
-        newItem = Player.GetPlayer().GetnewItemsID();
+        newItem = Player.GetPlayer().GetNewItemsID();
 
         bool isNew = false;
         foreach (int itemID in newItem)

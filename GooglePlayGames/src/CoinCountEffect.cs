@@ -25,7 +25,7 @@ public class CoinCountEffect : MonoBehaviour {
         sprite.sprite = number[num];
     }
 
-    public void SetRotaion(Vector3 rot)
+    public void SetRotation(Vector3 rot)
     {
         transform.rotation = Quaternion.Euler(rot);
         rotation = rot;

@@ -35,7 +35,7 @@ public class CollectionMain : MonoBehaviour {
         allItem = Item.GetItemList();
 
         categoryID = Player.GetPlayer().GetCategoryID();
-        ItemCategory itemCategory = ItemCategory.GetItemCotegory(categoryID);
+        ItemCategory itemCategory = ItemCategory.GetItemCategory(categoryID);
         Signboard signboardScript = signboard.GetComponent<Signboard>();
         signboardScript.SetCategory(itemCategory.Name);
 

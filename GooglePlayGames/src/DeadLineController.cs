@@ -143,7 +143,7 @@ public class DeadLineController : MonoBehaviour
     /// <summary>
     /// Clears looping only, so the current clip finishes rather than cutting off.
     /// </summary>
-    public void StopNeatSE()
+    public void StopNearSE()
     {
         audioSource.loop = false;
     }

@@ -64,7 +64,7 @@ public class Dialog : MonoBehaviour {
 
     public void SetGachaData(Item item,Vector3 pos)
     {
-        ItemCategory itemCategory = ItemCategory.GetItemCotegory(item.CategoryID);
+        ItemCategory itemCategory = ItemCategory.GetItemCategory(item.CategoryID);
         string path;
         if (itemCategory.Category == Common.playerCharacterCategoryName)
         {
@@ -98,7 +98,7 @@ public class Dialog : MonoBehaviour {
     /// Variant of DeleteDialog for dialogs whose frame holds an AcquisitionList instead of a
     /// CollectionMain.
     /// </summary>
-    public void DeleteRisulteDialog()
+    public void DeleteResultDialog()
     {
         dialogIcon.DeleteChildren();
         gameObject.SetActive(false);

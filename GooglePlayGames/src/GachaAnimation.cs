@@ -46,7 +46,7 @@ public class GachaAnimation : MonoBehaviour {
 	public void SetItemData (Item item) {
 		Debug.Log ("item id  " + item.ID);
 		itemData = item;
-		categoryNum = ItemCategory.GetItemCotegory (itemData.CategoryID);
+		categoryNum = ItemCategory.GetItemCategory (itemData.CategoryID);
 	} 
 
 	//load model

@@ -71,7 +71,7 @@ public class GachaDialog : MonoBehaviour {
 
 		//get icon path
 		string iconPath = "";
-		ItemCategory category = ItemCategory.GetItemCotegory (item.CategoryID);
+		ItemCategory category = ItemCategory.GetItemCategory (item.CategoryID);
 		// Character items use the character icon path; every other category uses the item icon
 		// path.
 		if (category.Category == Common.playerCharacterCategoryName) {

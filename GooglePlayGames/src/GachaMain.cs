@@ -215,9 +215,9 @@ public class GachaMain : MonoBehaviour {
         {
             acquisitionItem.Add(item[gachaLottery].ID);
 
-            List<int> newItem = Player.GetPlayer().GetnewItemsID();
+            List<int> newItem = Player.GetPlayer().GetNewItemsID();
             newItem.Add(item[gachaLottery].ID);
-            Player.GetPlayer().SetnewItemsID(newItem);
+            Player.GetPlayer().SetNewItemsID(newItem);
 
             acquisitionNum.Add(1);
             isNew = true;

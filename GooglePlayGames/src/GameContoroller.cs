@@ -109,7 +109,7 @@ public class GameContoroller : MonoBehaviour
         {
             items.Add(id);
             numbers.Add(1);
-            data.GetnewItemsID().Add(id);
+            data.GetNewItemsID().Add(id);
         }
         else
         {
@@ -118,7 +118,7 @@ public class GameContoroller : MonoBehaviour
         data.SetItemGetCount(data.GetItemGetCount() + 1);
         if (isChest)
         {
-            data.SetOpenChestCount(data.GetOpneChestCoutn() + 1);
+            data.SetOpenChestCount(data.GetOpenChestCount() + 1);
         }
         runItems.Add(id);
     }
@@ -170,10 +170,10 @@ public class GameContoroller : MonoBehaviour
 
         Player data = Player.GetPlayer();
         data.SetScore(score);
-        data.SetIsNewRecord(score > data.GetPersonalBast());
+        data.SetIsNewRecord(score > data.GetPersonalBest());
         if (data.GetIsNewRecord())
         {
-            data.SetPersonalBast(score);
+            data.SetPersonalBest(score);
         }
         data.SetTotalScore(Mathf.Min(data.GetTotalScore() + score, Common.maxScore));
         data.SetTotalCoin(data.GetTotalCoin() + runCoin);
@@ -185,7 +185,7 @@ public class GameContoroller : MonoBehaviour
         if (achievements != null)
         {
             achievements.SendScore(Common.googlePlayGameRankingID, score);
-            if (achievements.IsAuthrized())
+            if (achievements.IsAuthorized())
             {
                 List<Achieve> achieves = Achieve.GetAchieveList();
                 for (int i = 0; i < achieves.Count; i++)

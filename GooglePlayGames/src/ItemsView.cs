@@ -43,7 +43,7 @@ public class ItemsView : MonoBehaviour {
         rarityImage.gameObject.SetActive(true);
 
         bool isNew = false;
-        newItem = Player.GetPlayer().GetnewItemsID();
+        newItem = Player.GetPlayer().GetNewItemsID();
         foreach (int id in newItem)
         {
             if (id == itemData.ID)
@@ -149,7 +149,7 @@ public class ItemsView : MonoBehaviour {
             transform.FindChild("Back_Board").gameObject.SetActive(true);
             // Clears the item's "new" mark and saves it at once.
             newItem.Remove(itemData.ID);
-            Player.GetPlayer().SetnewItemsID(newItem);
+            Player.GetPlayer().SetNewItemsID(newItem);
             rarity.transform.localPosition = temp;
             GameData.GetInstance().Save();
         }

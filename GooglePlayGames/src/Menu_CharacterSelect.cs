@@ -33,7 +33,7 @@ public class Menu_CharacterSelect : EvvaRio.Menu
             // Authenticate is checked right away; if sign-in is not done yet, the first press does
             // nothing and Record opens only on a later press.
             AchievementsManager.GetInstance().Authenticate();
-            if (AchievementsManager.GetInstance().IsAuthrized())
+            if (AchievementsManager.GetInstance().IsAuthorized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

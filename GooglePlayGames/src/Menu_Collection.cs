@@ -27,7 +27,7 @@ public class Menu_Collection : EvvaRio.Menu
         if (iButton.name == "Record")
         {
             AchievementsManager.GetInstance().Authenticate();
-            if (AchievementsManager.GetInstance().IsAuthrized())
+            if (AchievementsManager.GetInstance().IsAuthorized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

@@ -30,7 +30,7 @@ public class Menu_Gacha : EvvaRio.Menu
         if (iButton.name == "Record")
         {
             AchievementsManager.GetInstance().Authenticate();
-            if (AchievementsManager.GetInstance().IsAuthrized())
+            if (AchievementsManager.GetInstance().IsAuthorized())
             {
                 SceneManager.RequestScene("Record", true);
                 EvvaRio.Player.GetPlayer().SetWasLogin(true);

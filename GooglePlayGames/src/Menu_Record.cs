@@ -22,7 +22,7 @@ public class Menu_Record : EvvaRio.Menu
         if (iButton.name == "Achievement")
         {
 
-            AchievementsManager.GetInstance().ShowAchivement();
+            AchievementsManager.GetInstance().ShowAchievement();
         }
 
         // The branches below do not return, so the base handler also runs.

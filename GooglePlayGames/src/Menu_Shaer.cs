@@ -104,7 +104,7 @@ public class Menu_Shaer : EvvaRio.Menu
                 obj.SetActive(true);
             }
             view.SetActive(true);
-            view.GetComponent<ViewScreenshot>().SetScrrenshot();
+            view.GetComponent<ViewScreenshot>().SetScreenshot();
             // -1 stops both the timer and this block until No resets it to 0.
             countTime = -1.0f;
             shareGuide.SetActive(true);

@@ -808,7 +808,7 @@ public class PlayerController : RCGPlayer
 		obj.transform.SetParent(transform, false);
 		obj.transform.position = transform.position;
 		obj.GetComponent<CoinCountEffect>().SetNumber(coins);
-		obj.GetComponent<CoinCountEffect>().SetRotaion(new Vector3(0, transform.eulerAngles.y, 0));
+		obj.GetComponent<CoinCountEffect>().SetRotation(new Vector3(0, transform.eulerAngles.y, 0));
 		if(coinNumber == null){
 			// コイン表示オブジェクトを取得
 			coinNumber = GameObject.Find("CoinText").GetComponent<CoinNumberController>();
@@ -1022,7 +1022,7 @@ public class PlayerController : RCGPlayer
 	}
 	
 	// 加算されたコイン数を取得
-	public int GetDeilveryCoin()
+	public int GetDeliveryCoin()
 	{
 		return deliveryCoin;
 	}

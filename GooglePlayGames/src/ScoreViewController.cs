@@ -36,7 +36,7 @@ public class ScoreViewController : MonoBehaviour
 		// 自己ベスト表示なら
 		if(isPersonalBastView){
 			// 自己ベストを代入
-			score = EvvaRio.Player.GetPlayer().GetPersonalBast();
+			score = EvvaRio.Player.GetPlayer().GetPersonalBest();
 			ScoreChange();
 
 		}else if(isPreviousScore){

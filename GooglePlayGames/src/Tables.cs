@@ -40,7 +40,7 @@ public class ItemCategory
         return new TableDataManager().Search<ItemCategory>("itemcategory");
     }
 
-    public static ItemCategory GetItemCotegory(int id)
+    public static ItemCategory GetItemCategory(int id)
     {
         return new TableDataManager().Find<ItemCategory>("itemcategory", id.ToString());
     }

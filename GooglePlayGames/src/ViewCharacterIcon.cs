@@ -23,7 +23,7 @@ public class ViewCharacterIcon : MonoBehaviour {
     public void SetCharacterData(Item character, bool isGeted)
     {
         // The list held here is later edited and saved back in Push.
-        newItem = Player.GetPlayer().GetnewItemsID();
+        newItem = Player.GetPlayer().GetNewItemsID();
 
         bool isNew = false;
         foreach (int itemID in newItem)
@@ -93,7 +93,7 @@ public class ViewCharacterIcon : MonoBehaviour {
             Player.GetPlayer().SetViewCharacterID(data.ID);
             SceneManager.RequestScene("CharacterView", true);
             newItem.Remove(data.ID);
-            Player.GetPlayer().SetnewItemsID(newItem);
+            Player.GetPlayer().SetNewItemsID(newItem);
             GameData.GetInstance().Save();
         }
     }

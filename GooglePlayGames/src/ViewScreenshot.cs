@@ -7,7 +7,7 @@ using System.IO;
 /// </summary>
 public class ViewScreenshot : MonoBehaviour
 {
-    public void SetScrrenshot()
+    public void SetScreenshot()
     {
         Texture2D texture = new Texture2D(1, 1);
         texture.LoadImage(File.ReadAllBytes(Application.persistentDataPath + "/" + Common.screenshotName));

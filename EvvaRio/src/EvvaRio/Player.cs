@@ -75,7 +75,7 @@ namespace EvvaRio
 		List<bool> wasRelease;
 
 		//実績解除したかどうか
-		bool canAchive;
+		bool canAchieve;
 		int enemyRandSeed;
 
 		bool isNewRecord;
@@ -105,7 +105,7 @@ namespace EvvaRio
 			newItemsID = new List<int>();
 			wasRelease = new List<bool>();
 			isInitialStartUp = true;
-			canAchive = true;
+			canAchieve = true;
 			riverSeed = 0;
 			System.Random random = new System.Random();
 			// Starts between 0 and 99.
@@ -141,14 +141,14 @@ namespace EvvaRio
 			return mySelf;
 		}
 		
-		public int GetPersonalBast()
+		public int GetPersonalBest()
 		{
 			return personalBest;
 		}
 		
-		public void SetPersonalBast( int bast )
+		public void SetPersonalBest( int best )
 		{
-			this.personalBest = bast;
+			this.personalBest = best;
 		}
 
 		public int GetCoin ()
@@ -344,7 +344,7 @@ namespace EvvaRio
 			this.dieTypeWind = count;
 		}
 
-		public int GetOpneChestCoutn()
+		public int GetOpenChestCount()
 		{
 			return this.openChestCount;
 		}
@@ -445,12 +445,12 @@ namespace EvvaRio
 
 		public bool GetCanAchieve()
 		{
-			return this.canAchive;
+			return this.canAchieve;
 		}
 		
 		public void SetCanAchieve( bool achieve )
 		{
-			this.canAchive = achieve;
+			this.canAchieve = achieve;
 		}
 
 		public int GetEnemyRandSeed()
@@ -562,12 +562,12 @@ namespace EvvaRio
 			this.isMenuTutorial = isTutorial;
 		}
 		
-		public List<int> GetnewItemsID()
+		public List<int> GetNewItemsID()
 		{
 			return this.newItemsID;
 		}
 		
-		public void SetnewItemsID( List<int> newItems )
+		public void SetNewItemsID( List<int> newItems )
 		{
 			this.newItemsID = newItems;
 		}
