@@ -32,8 +32,8 @@ public class EL_InputManager : EL_Singleton<EL_InputManager>
     public const int TOUCH_MAX = 16;
 
     private const string TOUCH_EFFECT = "Effects/TouchEffect";
-    private const string TOUCH_MOBE_EFFECT = "Effects/TouchMoveEffect";
-    private const int TOUCH_MOBE_INTERVAL = 10;
+    private const string TOUCH_MOVE_EFFECT = "Effects/TouchMoveEffect";
+    private const int TOUCH_MOVE_INTERVAL = 10;
 
     private TouchState[] mTouchStates;
     private Dictionary<int, TouchState> mTouchStateMap;

@@ -83,7 +83,7 @@ public class AdvertisingController : MonoBehaviour {
 	public void CheckUnityAdsTime(){
 		// The ad button appears only after the interval has passed and never on the first play; if
 		// Ads is not yet initialised, it retries initialisation instead.
-		if (IsTimeElapased (Player.GetPlayer ().GetLastTimeUnityAds (), 
+		if (IsTimeElapsed (Player.GetPlayer ().GetLastTimeUnityAds (), 
 			System.DateTime.Now, intervalMinuteUnityAds) &&
 			!Player.GetPlayer ().GetIsFirstPlay ()) {
 			if (Advertisement.isInitialized) {
@@ -166,12 +166,12 @@ public class AdvertisingController : MonoBehaviour {
 	/// <summary>
 	/// 広告の時間が経過しているかどうかを見ます。
 	/// </summary>
-	/// <returns><c>true</c> if is time elapased the specified lastTime nowTime interaval; otherwise, <c>false</c>.</returns>
+	/// <returns><c>true</c> if is time elapsed the specified lastTime nowTime interval; otherwise, <c>false</c>.</returns>
 	/// <param name="lastTime">Last time.</param>
 	/// <param name="nowTime">Now time.</param>
-	/// <param name="interaval">Interaval.</param>
-	private static bool IsTimeElapased (System.DateTime lastTime, 
-		System.DateTime nowTime, int interaval = 0){
+	/// <param name="interval">Interval.</param>
+	private static bool IsTimeElapsed (System.DateTime lastTime, 
+		System.DateTime nowTime, int interval = 0){
 		// The time passed between the two. Example: 10:58 to 11:01 gives 3 minutes.
 		System.TimeSpan ts = nowTime - lastTime;
 		// Any day difference, even a negative one, counts as elapsed.
@@ -181,7 +181,7 @@ public class AdvertisingController : MonoBehaviour {
 		if(ts.Hours > 0){
 			return true;
 		}
-		if(ts.Minutes >= interaval){
+		if(ts.Minutes >= interval){
 			return true;
 		}
 		return false;

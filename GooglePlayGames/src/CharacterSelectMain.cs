@@ -20,7 +20,7 @@ public class CharacterSelectMain : MonoBehaviour {
     private List<ViewCharacterIcon> characterView = new List<ViewCharacterIcon>();
     private List< List<Item> > eachPageItems  = new List< List<Item> >();
     private List<int> acquisitionItemID = new List<int>();
-    private Vector2 touchBgin;
+    private Vector2 touchBegin;
     private Vector2 touchEnd;
     private int     pageNumber;
     private int     maxPage;
@@ -103,7 +103,7 @@ public class CharacterSelectMain : MonoBehaviour {
         }
 
         // The text is set for page 0 first, so a saved page of 0 still shows a label.
-        ChangPageText (pageNumber, characterList.Count);
+        ChangePageText (pageNumber, characterList.Count);
         //page情報を一つずつ次へやって進める
         int page = Player.GetPlayer().GetPage();
         // Restores the saved page by stepping forward from page 0, letting NextPage redraw the
@@ -158,7 +158,7 @@ public class CharacterSelectMain : MonoBehaviour {
             characterView [i].SetCharacterData (eachPageItems [pageNumber] [i], isGeted);
         }
 
-        ChangPageText (pageNumber, characterList.Count);
+        ChangePageText (pageNumber, characterList.Count);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class CharacterSelectMain : MonoBehaviour {
             characterView[i].SetCharacterData(eachPageItems[pageNumber][i], isGeted);
         }
 
-        ChangPageText(pageNumber, characterList.Count);
+        ChangePageText(pageNumber, characterList.Count);
     }
 
     /// <summary>
@@ -209,7 +209,7 @@ public class CharacterSelectMain : MonoBehaviour {
     /// </summary>
     /// <param name="page"></param>
     /// <param name="maxItems"></param>
-    void ChangPageText(int page, int maxItems)
+    void ChangePageText(int page, int maxItems)
     {
         int currentPage;
         currentPage = page + 1;

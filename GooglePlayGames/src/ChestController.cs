@@ -22,7 +22,7 @@ public class ChestController : MonoBehaviour {
     private bool isTouch = false;
     private AudioSource audioSource;
     private int length;
-    private bool canSetDate;
+    private bool canSetData;
 
     public string filePath = "Prefab/item/";
     public int keyID = 1001;
@@ -98,9 +98,9 @@ public class ChestController : MonoBehaviour {
 
         // Picked on the frame after SetLength. Draws are rerolled until the item's Conditions is
         // at most length; if no item qualifies, the first draw stands.
-        if (canSetDate)
+        if (canSetData)
         {
-            canSetDate = false;
+            canSetData = false;
             System.Random rnd = new System.Random();
             int n = rnd.Next(itemList.Count);
             Debug.Log(itemData);
@@ -175,6 +175,6 @@ public class ChestController : MonoBehaviour {
     public void SetLength(int len)
     {
         length = len;
-        canSetDate = true;
+        canSetData = true;
     }
 }

@@ -93,7 +93,7 @@ public class CollectionMain : MonoBehaviour {
             itemsView[i].SetCollectionMain(this);
             itemsView[i].FindDialog();
         }
-        ChangPageText(pageNumber, categoryItem.Count);
+        ChangePageText(pageNumber, categoryItem.Count);
 
         dialogController = dialog.GetComponent<Dialog>();
         // The dialog is hidden only after the icons have located it with GameObject.Find, since
@@ -143,7 +143,7 @@ public class CollectionMain : MonoBehaviour {
             itemsView [i].SetItem (eachPageItems [pageNumber] [i], isGeted, amount);
         }
 
-        ChangPageText (pageNumber, categoryItem.Count);
+        ChangePageText (pageNumber, categoryItem.Count);
     }
 
     /// <summary>
@@ -185,7 +185,7 @@ public class CollectionMain : MonoBehaviour {
             itemsView[i].SetItem(eachPageItems[pageNumber][i], isGeted, amount);
         }
 
-        ChangPageText(pageNumber, categoryItem.Count);
+        ChangePageText(pageNumber, categoryItem.Count);
     }
 
     /// <summary>
@@ -288,7 +288,7 @@ public class CollectionMain : MonoBehaviour {
     /// </summary>
     /// <param name="page"></param>
     /// <param name="maxItems"></param>
-    void ChangPageText(int page, int maxItems)
+    void ChangePageText(int page, int maxItems)
     {
         int currentPage;
         currentPage = page + 1;

@@ -20,25 +20,25 @@ public class FloorBlockLodaer : MonoBehaviour
     /// <summary>
     /// 受け取った情報からオブジェクトを生成する
     /// </summary>
-    /// <param name="objecs">生成するプレハブ</param>
+    /// <param name="objects">生成するプレハブ</param>
     /// <param name="pos">生成する位置</param>
     /// <param name="parent">生成する状態の親</param>
-    public static void InstanceAsync(List<GameObject> objecs, List<Vector3> pos, Transform parent)
+    public static void InstanceAsync(List<GameObject> objects, List<Vector3> pos, Transform parent)
     {
         // コルーチンが動くためにMonoBehaviorを継承することとUpdateは動かす必要がないのでStartCoroutineから始める
-        block.StartCoroutine(block.CreateObject(objecs, pos, parent));
+        block.StartCoroutine(block.CreateObject(objects, pos, parent));
     }
 
     /// <summary>
     /// 生成処理
     /// </summary>
-    public System.Collections.IEnumerator CreateObject(List<GameObject> objecs, List<Vector3> pos, Transform parent)
+    public System.Collections.IEnumerator CreateObject(List<GameObject> objects, List<Vector3> pos, Transform parent)
     {
-        // pos must have at least as many entries as objecs, or pos[ii] throws; an empty list
+        // pos must have at least as many entries as objects, or pos[ii] throws; an empty list
         // spawns nothing and the coroutine ends at once.
-        for (int ii = 0; ii < objecs.Count; ii++)
+        for (int ii = 0; ii < objects.Count; ii++)
         {
-            GameObject obj = Instantiate(objecs[ii]);
+            GameObject obj = Instantiate(objects[ii]);
             obj.transform.SetParent(parent);
             obj.transform.position = pos[ii];
 

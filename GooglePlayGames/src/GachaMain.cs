@@ -171,8 +171,8 @@ public class GachaMain : MonoBehaviour {
         moneyText.text = money.ToString();
         // Shows how many draws the coins cover, using integer division: 250 coins at price 100
         // gives 2.
-        int remaing = money / price;
-        remainingText.text = remaing.ToString();
+        int remaining = money / price;
+        remainingText.text = remaining.ToString();
     }
 
     //抽選

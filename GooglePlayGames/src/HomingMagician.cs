@@ -56,7 +56,7 @@ public class HomingMagician : EnemyContoroller {
 	List<bool> isMagicActive = new List<bool>();
 
 	//status
-	private HomingMagicianData myStutas;
+	private HomingMagicianData myStatus;
 
 	/*****************
 	　function
@@ -93,7 +93,7 @@ public class HomingMagician : EnemyContoroller {
 		}
 
 		//distance calculation
-		if (Math.Abs(player.position.z - transform.position.z) <= Common.spaceSize * myStutas.SearchRange) {
+		if (Math.Abs(player.position.z - transform.position.z) <= Common.spaceSize * myStatus.SearchRange) {
 			//is attack object active?
 			isAttack = playerController.GetIsActive ();
 		}
@@ -115,7 +115,7 @@ public class HomingMagician : EnemyContoroller {
 			mTimeCount += Time.deltaTime;
 
 			//attack read mode
-			if (mTimeCount >= myStutas.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait) {
+			if (mTimeCount >= myStatus.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait) {
 
 				//manage animator
 				mAttackMotionNum = (int)AttackStutasNum.eAttackStart;				
@@ -148,9 +148,9 @@ public class HomingMagician : EnemyContoroller {
 				//rotation
 				myBar.transform.rotation = Quaternion.Euler (new Vector3 (0.0f, gameObject.transform.eulerAngles.y, 0.0f));
 
-				myBar.GetComponent<MagicBar> ().SetWaitTime (myStutas.WaitTime);
+				myBar.GetComponent<MagicBar> ().SetWaitTime (myStatus.WaitTime);
 
-			} else if (mTimeCount >= myStutas.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
+			} else if (mTimeCount >= myStatus.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
 
 				//timer destroy
 				Destroy (myBar);
@@ -173,9 +173,9 @@ public class HomingMagician : EnemyContoroller {
 
 					//direction decision
 					int direction = 0;
-					if (myStutas.Direction == Common.directionRight) {
+					if (myStatus.Direction == Common.directionRight) {
 						direction = 1;
-					} else if (myStutas.Direction == Common.directionLeft) {
+					} else if (myStatus.Direction == Common.directionLeft) {
 						direction = -1;
 					}
 
@@ -201,9 +201,9 @@ public class HomingMagician : EnemyContoroller {
 						homingMagic.SetAttackEffect (attackEffect);
 						homingMagic.SetAttackEffect02 (attackEffect02);
 						homingMagic.SetDestoryPos (destoryPosX);
-						homingMagic.SetSpeed (myStutas.Speed);	
-						homingMagic.SetRotSpeed (myStutas.AngleLimit);	
-						homingMagic.SetLimitTime(myStutas.HomingTimeLimit);
+						homingMagic.SetSpeed (myStatus.Speed);	
+						homingMagic.SetRotSpeed (myStatus.AngleLimit);	
+						homingMagic.SetLimitTime(myStatus.HomingTimeLimit);
 						homingMagic.SetMoveDirection (direction);
 						// The index is the list count before Add, matching the slot it takes.
 						homingMagic.SetIndex(magic.Count);
@@ -236,7 +236,7 @@ public class HomingMagician : EnemyContoroller {
 				//circle destroy
 				mySquare.SetActive(false);
 
-			} else if (mTimeCount >= myStutas.IntervalTime / 2 && mAttackMotionNum == (int)AttackStutasNum.eAttack) {
+			} else if (mTimeCount >= myStatus.IntervalTime / 2 && mAttackMotionNum == (int)AttackStutasNum.eAttack) {
 				//manage animator status
 				mAttackMotionNum = (int)AttackStutasNum.eWait;
 				mAnima.SetInteger (mAttackKey, mAttackMotionNum);
@@ -260,15 +260,15 @@ public class HomingMagician : EnemyContoroller {
 	public void SetData(HomingMagicianData data) {
 
 		//datas
-		myStutas = data;
+		myStatus = data;
 
 		//initialized funtion
 		Init ();
 
 		//rotation change
-		CharaRotation (myStutas.Direction);
+		CharaRotation (myStatus.Direction);
 
 		// This adds to the zero set by Init, giving the random first-attack delay.
-		mTimeCount += myStutas.IntervalTime * initIntervalCoefficient;
+		mTimeCount += myStatus.IntervalTime * initIntervalCoefficient;
 	}
 }

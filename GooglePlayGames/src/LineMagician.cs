@@ -44,7 +44,7 @@ public class LineMagician : EnemyContoroller {
 	private bool isAttackTimeLagCount;
 
 	//status
-	private LineMagicianData myStutas;
+	private LineMagicianData myStatus;
 
 	//time lag couter
 	private float timeLagCount;
@@ -97,7 +97,7 @@ public class LineMagician : EnemyContoroller {
 		}
 
 		//distance calculation
-		if (Math.Abs (player.position.z - transform.position.z) <= Common.spaceSize * myStutas.SearchRange) {
+		if (Math.Abs (player.position.z - transform.position.z) <= Common.spaceSize * myStatus.SearchRange) {
 			isAttack = true;
 		}
 
@@ -116,13 +116,13 @@ public class LineMagician : EnemyContoroller {
 
 			// The warning turns on warningStartTime seconds before WaitTime. Example: for a
 			// WaitTime of 3 and a warningStartTime of 1, it shows from 2s.
-			if (mAttackMotionNum == (int)AttackStutasNum.eAttackStart && mTimeCount >= myStutas.WaitTime - warningStartTime) {
+			if (mAttackMotionNum == (int)AttackStutasNum.eAttackStart && mTimeCount >= myStatus.WaitTime - warningStartTime) {
 				leakedMagic.SetActive (true);
 			}
 
 
 			//attack read mode
-			if (mTimeCount >= myStutas.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait) {
+			if (mTimeCount >= myStatus.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait) {
 				
 				//manage animator
 				mAttackMotionNum = (int)AttackStutasNum.eAttackStart;				
@@ -149,9 +149,9 @@ public class LineMagician : EnemyContoroller {
 				//rotation
 				myBar.transform.rotation = Quaternion.Euler (new Vector3 (0.0f, gameObject.transform.eulerAngles.y, 0.0f));
 
-				myBar.GetComponent<MagicBar> ().SetWaitTime (myStutas.WaitTime);
+				myBar.GetComponent<MagicBar> ().SetWaitTime (myStatus.WaitTime);
 
-			} else if (mTimeCount >= myStutas.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
+			} else if (mTimeCount >= myStatus.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
 
 				//start time lag count
 				isAttackTimeLagCount = true;
@@ -160,7 +160,7 @@ public class LineMagician : EnemyContoroller {
 				mAttackMotionNum = (int)AttackStutasNum.eAttack;
 				mAnima.SetInteger (mAttackKey, mAttackMotionNum);
 
-			} else if (mTimeCount >= myStutas.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eAttack && !isAttackTimeLagCount) {
+			} else if (mTimeCount >= myStatus.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eAttack && !isAttackTimeLagCount) {
 				//manage animator status
 				mAttackMotionNum = (int)AttackStutasNum.eWait;
 				mAnima.SetInteger (mAttackKey, mAttackMotionNum);
@@ -188,11 +188,11 @@ public class LineMagician : EnemyContoroller {
 
 				int direction = 0;
 				//set object position right
-				if (myStutas.Direction == Common.directionRight) {
+				if (myStatus.Direction == Common.directionRight) {
 					direction = 1;
 				}
 				//set object position left
-				else if (myStutas.Direction == Common.directionLeft) {
+				else if (myStatus.Direction == Common.directionLeft) {
 					direction = -1;
 				}
 
@@ -225,7 +225,7 @@ public class LineMagician : EnemyContoroller {
 					LineMagic lineMagic = AttackManager.GetComponent<LineMagic> ();
 
 					lineMagic.SetAttackEffect (attackEffect);					
-					lineMagic.SetAttackSpeed (myStutas.Speed);									
+					lineMagic.SetAttackSpeed (myStatus.Speed);									
 					lineMagic.SetMoveDirection (direction);										
 					AttackManager.transform.position = new Vector3(transform.position.x + Common.spaceSize * direction, transform.position.y + Common.spaceSize / 2, transform.position.z);
 
@@ -259,16 +259,16 @@ public class LineMagician : EnemyContoroller {
 	public void SetData(LineMagicianData data) {
 
 		//status
-		myStutas = data;
+		myStatus = data;
 
 		//initialized funtion
 		Init ();
 
 		//rotation change
-		CharaRotation (myStutas.Direction);
+		CharaRotation (myStatus.Direction);
 
 		//timer initial
-		mTimeCount += myStutas.IntervalTime * initIntervalCoefficient;
+		mTimeCount += myStatus.IntervalTime * initIntervalCoefficient;
 
 	}
 }

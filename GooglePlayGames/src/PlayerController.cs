@@ -34,7 +34,7 @@ public class PlayerController : RCGPlayer
 	// 川に落ちた時の音
 	public AudioClip dieRiverSE;
 
-	private AudioSource audioSouce;
+	private AudioSource audioSource;
 	private Vector2 touchBeginPos;
 	private Vector2 touchEndPos;
 	private float jumpLength;
@@ -127,9 +127,9 @@ public class PlayerController : RCGPlayer
 		jumpLength = Common.spaceSize;
 		
 		// オーディオ関連の初期化
-		audioSouce = gameObject.GetComponent<AudioSource>();
-		audioSouce.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
-		audioSouce.clip = junpSE;
+		audioSource = gameObject.GetComponent<AudioSource>();
+		audioSource.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
+		audioSource.clip = junpSE;
 		
 		// 現在位置の取得
 		thisTransform = transform;
@@ -207,11 +207,11 @@ public class PlayerController : RCGPlayer
 	{
 		if (isViewMode)
 		{
-			ViewUpdata();
+			ViewUpdate();
 		}
 		else
 		{
-			GameUpdata();
+			GameUpdate();
 			
 			if(isDie){
 				countTime += Time.deltaTime;
@@ -224,7 +224,7 @@ public class PlayerController : RCGPlayer
 		}
 	}
 	
-	private void GameUpdata()
+	private void GameUpdate()
 	{
 		// 動作限界範囲のz座標を更新
 		if (moveLimits)
@@ -379,10 +379,10 @@ public class PlayerController : RCGPlayer
 				canCountDelayTime = false;
 
 				// 音のボリュームを変更
-				audioSouce.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
+				audioSource.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
 				// ジャンプ音を再生
-				audioSouce.clip = junpSE;
-				audioSouce.Play();
+				audioSource.clip = junpSE;
+				audioSource.Play();
 			}
 		}
 	}
@@ -390,7 +390,7 @@ public class PlayerController : RCGPlayer
 	/// <summary>
 	/// Clearing the jump flag every frame makes a tap trigger one jump only.
 	/// </summary>
-	private void ViewUpdata()
+	private void ViewUpdate()
 	{
 		anima.SetBool(jumpKey, false);
 		
@@ -489,10 +489,10 @@ public class PlayerController : RCGPlayer
 				canCountDelayTime = false;
 				
 				// 音のボリュームを変更
-				audioSouce.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
+				audioSource.volume = EvvaRio.Player.GetPlayer().GetSoundVolume();
 				// ジャンプ音を再生
-				audioSouce.clip = junpSE;
-				audioSouce.Play();
+				audioSource.clip = junpSE;
+				audioSource.Play();
 			}
 		}
 	}
@@ -601,8 +601,8 @@ public class PlayerController : RCGPlayer
 					isActive = false;
 
 					// 影響の音を再生
-					audioSouce.clip = dieRiverSE;
-					audioSouce.Play();
+					audioSource.clip = dieRiverSE;
+					audioSource.Play();
 					anima.SetBool (jumpKey, false);
 					foreach(Transform t in gameObject.transform){
 						Destroy(t.gameObject);
@@ -703,8 +703,8 @@ public class PlayerController : RCGPlayer
 				}
 				// Line magic also destroys the log being ridden.
 				Destroy(wood);
-				audioSouce.clip = dieRiverSE;
-				audioSouce.Play();
+				audioSource.clip = dieRiverSE;
+				audioSource.Play();
 				
 				// 川に落ちた時のエフェクトを再生
 				obj = Instantiate (dieEffectRiver);
@@ -999,8 +999,8 @@ public class PlayerController : RCGPlayer
 		// 影響音が入っていたら
 		if(dieRiverSE != null)
 		{
-			audioSouce.clip = dieRiverSE;
-			audioSouce.Play();
+			audioSource.clip = dieRiverSE;
+			audioSource.Play();
 		}
 		
 		// アニメーターが入っていたら

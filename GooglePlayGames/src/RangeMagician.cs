@@ -34,7 +34,7 @@ public class RangeMagician : EnemyContoroller {
 	private bool isAttack;
 
 	//target position
-	private Vector3 temPositoin;
+	private Vector3 temPosition;
 
 	//magic circle
 	private GameObject mySquare;
@@ -46,7 +46,7 @@ public class RangeMagician : EnemyContoroller {
 	private bool isStartAttack;
 
 	//status
-	private RangeMagicianData myStutas;
+	private RangeMagicianData myStatus;
 
 	//limit time
 	public float limitTime = 0.3f;
@@ -104,7 +104,7 @@ public class RangeMagician : EnemyContoroller {
 		}
 
 		//distance calculation
-		if (Math.Abs(player.position.z - transform.position.z) <= Common.spaceSize * myStutas.SearchRange) {
+		if (Math.Abs(player.position.z - transform.position.z) <= Common.spaceSize * myStatus.SearchRange) {
 			isAttack = true;
 			// isStartAttack follows the range each frame, so a new attack begins only while the
 			// player is in range.
@@ -120,7 +120,7 @@ public class RangeMagician : EnemyContoroller {
 			mTimeCount += Time.deltaTime;
 
 			//attack read mode
-			if (mTimeCount >= myStutas.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait && isStartAttack) {
+			if (mTimeCount >= myStatus.IntervalTime && mAttackMotionNum == (int)AttackStutasNum.eWait && isStartAttack) {
 
 				//manage animator
 				mAttackMotionNum = (int)AttackStutasNum.eAttackStart;				
@@ -130,7 +130,7 @@ public class RangeMagician : EnemyContoroller {
 				mTimeCount = 0;
 
 				//get the target position
-				temPositoin = player.transform.position;
+				temPosition = player.transform.position;
 
 				//set target magic position
 				for (int i = 0; i < targetPosition.Count; i++) {
@@ -140,7 +140,7 @@ public class RangeMagician : EnemyContoroller {
 
 					// Offsets are in grid spaces. Example: an offset of (1,0,0) is one spaceSize
 					// to the side of the captured position.
-					magiObject [i].transform.position = temPositoin + targetPosition [i] * Common.spaceSize;
+					magiObject [i].transform.position = temPosition + targetPosition [i] * Common.spaceSize;
 
 					//waning
 					if (i == 0) {
@@ -170,9 +170,9 @@ public class RangeMagician : EnemyContoroller {
 				//rotation
 				myBar.transform.rotation = Quaternion.Euler (new Vector3 (0.0f, gameObject.transform.eulerAngles.y, 0.0f));
 
-				myBar.GetComponent<MagicBar> ().SetWaitTime (myStutas.WaitTime);
+				myBar.GetComponent<MagicBar> ().SetWaitTime (myStatus.WaitTime);
 
-			} else if (mTimeCount >= myStutas.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
+			} else if (mTimeCount >= myStatus.WaitTime && mAttackMotionNum == (int)AttackStutasNum.eAttackStart) {
 
 				for (int i = 0; i < targetPosition.Count; i++) {
 					magi [i].Attack ();
@@ -192,7 +192,7 @@ public class RangeMagician : EnemyContoroller {
 				mySquare.SetActive(false);
 				Destroy (myBar);
 
-			} else if (mTimeCount >= myStutas.IntervalTime / 2 && mAttackMotionNum == (int)AttackStutasNum.eAttack) {
+			} else if (mTimeCount >= myStatus.IntervalTime / 2 && mAttackMotionNum == (int)AttackStutasNum.eAttack) {
 				//manage animator status
 				mAttackMotionNum = (int)AttackStutasNum.eWait;
 				mAnima.SetInteger (mAttackKey, mAttackMotionNum);
@@ -212,12 +212,12 @@ public class RangeMagician : EnemyContoroller {
 	public void SetData(RangeMagicianData data) {
 
 		//datas
-		myStutas = data;
+		myStatus = data;
 
 		//initialized funtion
 		Init ();
 
 		//rotation change
-		CharaRotation (myStutas.Direction);
+		CharaRotation (myStatus.Direction);
 	}
 }

@@ -202,22 +202,22 @@ namespace EvvaRio
 			string wPath = CreatePath( iName );
 
 			//Resourcesフォルダから、UIのPrefabを作る.
-			GameObject wCahce = Resources.Load( wPath ) as GameObject;
-			if ( wCahce == null )
+			GameObject wCache = Resources.Load( wPath ) as GameObject;
+			if ( wCache == null )
 			{
 				Debug.Log( "Resource is Nothing: " + wPath );
 				return null;
 			}
 
-			GameObject wObject = GameObject.Instantiate<GameObject>( wCahce );
+			GameObject wObject = GameObject.Instantiate<GameObject>( wCache );
 			// The object is renamed to the key, so the Menu's name matches its sMenuList entry and
 			// RegisterMenu and TerminateMenu find it.
 			wObject.transform.name = iName;
 
 			//親を設定し、位置の初期化.
 			wObject.transform.SetParent( iParent );
-			wObject.transform.localPosition = wCahce.transform.localPosition;
-			wObject.transform.localRotation = wCahce.transform.localRotation;
+			wObject.transform.localPosition = wCache.transform.localPosition;
+			wObject.transform.localRotation = wCache.transform.localRotation;
 			// The prefab's own scale is replaced by the screen scale from ResolutionAdjustment;
 			// before that has run sScale is zero.
 			wObject.transform.localScale = new Vector3( sScale.x, sScale.y, 1 );

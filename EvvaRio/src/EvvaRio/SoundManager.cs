@@ -179,17 +179,17 @@ namespace EvvaRio
             }
 
             string path = string.Format(SE_RESOURCE_PATH, (int) iSE);
-            GameObject origine = (GameObject) Resources.Load(path);
-            if (origine == null)
+            GameObject origin = (GameObject) Resources.Load(path);
+            if (origin == null)
             {
                 return;
             }
 
-            GameObject prefab = Instantiate(origine);
+            GameObject prefab = Instantiate(origin);
             if (prefab != null)
             {
                 prefab.transform.parent = SEs;
-                prefab.transform.name = origine.name;
+                prefab.transform.name = origin.name;
 
                 Sound sound = prefab.transform.GetComponent<Sound>();
                 if (sound != null)
