@@ -106,20 +106,20 @@ public class AchieveController
             // Parsed condition lists are cached by achievement ID, so each Conditions string is
             // split only once per instance.
             case (int)achieveCategoryNumber.eItemCondination: //ひもづけがあるから一回conditionsにつっこんで
-                bool dailyConbination = true;
+                bool needsParse = true;
                 int id = 0;
                 for (int i = 0; i < itemConbination.Count; i++)
                 {
                     if (itemConbination[i].id == achieve.ID)
                     {
                         id = i;
-                        dailyConbination = false;
+                        needsParse = false;
                         break;
                     }
                 }
 
                 List<int> ans = new List<int>();
-                if (dailyConbination)
+                if (needsParse)
                 {
                     //aconditionsの文字列を計算して、int型のリストに整数値を格納する
                     conditions = achieve.Conditions;

@@ -101,11 +101,10 @@ public class AdvertisingController : MonoBehaviour {
 	/// </summary>
 	public void Push(){
 
-		// Despite its name, this is true while a network is reachable and false when offline.
-		bool isNetworkError = true;
+		bool isNetworkReachable = true;
 		switch(Application.internetReachability){
 		case NetworkReachability.NotReachable:
-			isNetworkError = false;
+			isNetworkReachable = false;
 			break;
 		case NetworkReachability.ReachableViaCarrierDataNetwork:
 			Debug.Log("キャリアデータネットワーク経由で到達可能");
@@ -122,7 +121,7 @@ public class AdvertisingController : MonoBehaviour {
 
 		// isTimeCount blocks repeated presses until Update resets it, once an ad is shown; a
 		// second press shows the warning instead.
-		if(!isTimeCount && isNetworkError){
+		if(!isTimeCount && isNetworkReachable){
 				if (Advertisement.isInitialized) {
 					if(Advertisement.isReady()){
 						isTimeCount = true;

@@ -31,9 +31,9 @@ public class AttackObjectController : MonoBehaviour {
 		if(!anima.isPlaying){
 			anima.Play();
 		}
-			float mSpeed = attackSpeed * moveDirection;
+			float speed = attackSpeed * moveDirection;
 			// moveDirection is a sign multiplier: positive moves right, negative moves left.
-			transform.position += new Vector3 (mSpeed * Time.deltaTime, 0, 0);
+			transform.position += new Vector3 (speed * Time.deltaTime, 0, 0);
 		}
 		if(gc.GetIsPause()){
 			anima.Stop();

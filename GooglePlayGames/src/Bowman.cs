@@ -134,10 +134,10 @@ public class Bowman : EnemyContoroller {
 
 				} else {
 					//instantiate object
-					GameObject AttackManager = Instantiate (attackObject);
-					AttackManager.transform.parent = gameObject.transform;
+					GameObject newArrow = Instantiate (attackObject);
+					newArrow.transform.parent = gameObject.transform;
 
-					AttackObjectController attackObjectController = AttackManager.GetComponent<AttackObjectController> ();
+					AttackObjectController attackObjectController = newArrow.GetComponent<AttackObjectController> ();
 
 
 					attackObjectController.SetAttackEffect (attackEffect);
@@ -154,7 +154,7 @@ public class Bowman : EnemyContoroller {
 
 					attackObjectController.SetMoveDirection (temDirection);
 
-					AttackManager.transform.position = new Vector3 (transform.position.x + Common.spaceSize * temDirection, transform.position.y + Common.spaceSize / 2, transform.position.z);
+					newArrow.transform.position = new Vector3 (transform.position.x + Common.spaceSize * temDirection, transform.position.y + Common.spaceSize / 2, transform.position.z);
 					// The index equals the list count before Add, so it matches the slot this
 					// arrow is about to take.
 					attackObjectController.SetIndex (arrow.Count);
@@ -166,7 +166,7 @@ public class Bowman : EnemyContoroller {
 
 
 					//add list
-					arrow.Add (AttackManager);
+					arrow.Add (newArrow);
 					isArrowActive.Add (true);
 				}
 

@@ -38,14 +38,14 @@ public class CoinController : MonoBehaviour
             }
         }
         //たねシャッフル
-        int bgi = MAX_PERCENT;
-        while (bgi > 1)
+        int last = MAX_PERCENT;
+        while (last > 1)
         {
-            bgi--;
-            int bgj = sRandom.Next(bgi + 1);
-            bool temp = randomData[bgj];
-            randomData[bgj] = randomData[bgi];
-            randomData[bgi] = temp;
+            last--;
+            int pick = sRandom.Next(last + 1);
+            bool temp = randomData[pick];
+            randomData[pick] = randomData[last];
+            randomData[last] = temp;
         }
 
         //たね抽選
@@ -85,25 +85,25 @@ public class CoinController : MonoBehaviour
         Debug.Log("coin price = " + coinPrice);
 
         //種類を決定
-        GameObject prefab;
+        GameObject coinObject;
         if (coinPrice <= copperRange)
         {
             //銅貨
-            prefab = Instantiate(copper);
+            coinObject = Instantiate(copper);
         }
         else if (coinPrice <= silverRange)
         {
             //銀貨
-            prefab = Instantiate(silver);
+            coinObject = Instantiate(silver);
 
         }
         else
         {
             //金貨
-            prefab = Instantiate(gold);
+            coinObject = Instantiate(gold);
         }
-        prefab.transform.SetParent(transform, false);
-        prefab.transform.position = transform.position;
+        coinObject.transform.SetParent(transform, false);
+        coinObject.transform.position = transform.position;
     }
 
     // Update is called once per frame

@@ -44,12 +44,12 @@ public class CoinNumberController : MonoBehaviour {
     {
         if (addBonusEffect != null)
         {
-            GameObject prefab = Instantiate(addBonusEffect);
+            GameObject effect = Instantiate(addBonusEffect);
             Transform parent = GameObject.Find("Coin_Image").transform;
 
-            prefab.transform.SetParent(parent);
-            prefab.transform.position = parent.position;
-            prefab.transform.localScale = this.transform.localScale;
+            effect.transform.SetParent(parent);
+            effect.transform.position = parent.position;
+            effect.transform.localScale = this.transform.localScale;
         }
 
         // Resyncs the count from saved coins, so later per-coin increments start from the right

@@ -11,7 +11,7 @@ public class CollectionRate : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        List<Item> item = Item.GetItemList();
+        List<Item> allItems = Item.GetItemList();
         List<int> acquisition = Player.GetPlayer().GetAcquisitionItem();
         List<ItemCategory> allItemCategory = ItemCategory.GetItemCategoryList();
         // A second list is fetched so entries can be removed from it while allItemCategory is
@@ -35,15 +35,15 @@ public class CollectionRate : MonoBehaviour {
             }
         }
 
-        foreach (Item items in item)
+        foreach (Item item in allItems)
         {
             foreach (ItemCategory category in notCollection)
             {
-                if (items.CategoryID == category.ID)
+                if (item.CategoryID == category.ID)
                 {
                     // Owned items in excluded categories are dropped so they are not counted as
                     // owned.
-                    acquisition.Remove(items.ID);
+                    acquisition.Remove(item.ID);
                 }
             }
         }
@@ -51,11 +51,11 @@ public class CollectionRate : MonoBehaviour {
         List<Item> allitemsList = new List<Item>();
         foreach (ItemCategory category in itemCategory)
         {
-            foreach (Item items in item)
+            foreach (Item item in allItems)
             {
-                if (items.CategoryID == category.ID)
+                if (item.CategoryID == category.ID)
                 {
-                    allitemsList.Add(items);
+                    allitemsList.Add(item);
                 }
             }
         }

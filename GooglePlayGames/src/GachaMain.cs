@@ -179,15 +179,15 @@ public class GachaMain : MonoBehaviour {
     void Lottery()
     { 
     //ガチャ確率UP用アイテムリストシャッフル
-        System.Random appData = new System.Random();
-        int bgi = item.Count;
-        while (bgi > 1)
+        System.Random shuffleRnd = new System.Random();
+        int last = item.Count;
+        while (last > 1)
         {
-            bgi--;
-            int bgj = appData.Next(bgi + 1);
-            Item tempApp = item[bgj];
-            item[bgj] = item[bgi];
-            item[bgi] = tempApp;
+            last--;
+            int pick = shuffleRnd.Next(last + 1);
+            Item temp = item[pick];
+            item[pick] = item[last];
+            item[last] = temp;
         }
     //ガチャ抽選
         System.Random gachaRnd = new System.Random();
@@ -195,15 +195,14 @@ public class GachaMain : MonoBehaviour {
 
         List<int> acquisitionItem = Player.GetPlayer().GetAcquisitionItem();
         List<int> acquisitionNum = Player.GetPlayer().GetAcquisitionNumber();
-        bool isNewGet = false;
-        // isNewGet is true when the item was already owned, despite its name. In that case only
-        // its owned count goes up.
+        bool isOwned = false;
+        // When the item is already owned, only its owned count goes up.
         for (int gi = 0; gi < acquisitionItem.Count; gi++)
         {
             if (acquisitionItem[gi] == item[gachaLottery].ID)
             {
                 acquisitionNum[gi]++;
-                isNewGet = true;
+                isOwned = true;
                 break;
             }
         }
@@ -211,7 +210,7 @@ public class GachaMain : MonoBehaviour {
         gachaAnimation.SetItemData(item[gachaLottery]);        
         // On a first acquisition, the ID goes into the owned list, the new-items list and a count
         // of 1, so both owned lists stay index-aligned.
-        if (isNewGet==false)
+        if (isOwned==false)
         {
             acquisitionItem.Add(item[gachaLottery].ID);
 

@@ -194,10 +194,10 @@ public class HomingMagician : EnemyContoroller {
 					} else {
 
 						//instantiate object
-						GameObject AttackManager = Instantiate (attackObject);
-						AttackManager.transform.parent = gameObject.transform;
+						GameObject newMagic = Instantiate (attackObject);
+						newMagic.transform.parent = gameObject.transform;
 
-						HomingMagic homingMagic = AttackManager.GetComponent<HomingMagic> ();
+						HomingMagic homingMagic = newMagic.GetComponent<HomingMagic> ();
 						homingMagic.SetAttackEffect (attackEffect);
 						homingMagic.SetAttackEffect02 (attackEffect02);
 						homingMagic.SetDestoryPos (destoryPosX);
@@ -209,10 +209,10 @@ public class HomingMagician : EnemyContoroller {
 						homingMagic.SetIndex(magic.Count);
 						homingMagic.SetParent(this);
 
-						magic.Add(AttackManager);	
+						magic.Add(newMagic);	
 						isMagicActive.Add(true);
 
-						AttackManager.transform.position = new Vector3(transform.position.x, transform.position.y + Common.spaceSize / 2, transform.position.z);
+						newMagic.transform.position = new Vector3(transform.position.x, transform.position.y + Common.spaceSize / 2, transform.position.z);
 
 						homingMagic.Attack();
 					}

@@ -29,8 +29,8 @@ public class LineMagic : MonoBehaviour {
 
 	void Update ()  {
 		if (isActive && gc.GetIsPause() == false) {
-			float mSpeed = attackSpeed * moveDirection;
-			transform.position += new Vector3 (mSpeed * Time.deltaTime, 0, 0);
+			float speed = attackSpeed * moveDirection;
+			transform.position += new Vector3 (speed * Time.deltaTime, 0, 0);
 		}
 	}
 		

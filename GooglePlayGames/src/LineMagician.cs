@@ -196,13 +196,12 @@ public class LineMagician : EnemyContoroller {
 					direction = -1;
 				}
 
-				// Here isFind means "needs a new object": it is cleared when a pooled projectile
-				// is reused.
-				bool isFind = true;
+				// Cleared when a pooled projectile is reused.
+				bool needsNewObject = true;
 				for (int i = 0; i < isMagicActive.Count; i++) {
 					if (!isMagicActive [i]) {
 
-						isFind = false;						
+						needsNewObject = false;						
 
 						//set object active
 						magicObject [i].SetActive (true);
@@ -216,18 +215,18 @@ public class LineMagician : EnemyContoroller {
 				} 
 
 
-				if (isFind) {
+				if (needsNewObject) {
 
 					//instantiate object
-					GameObject AttackManager = Instantiate (attackObject);
-					AttackManager.transform.parent = gameObject.transform;
+					GameObject newMagic = Instantiate (attackObject);
+					newMagic.transform.parent = gameObject.transform;
 
-					LineMagic lineMagic = AttackManager.GetComponent<LineMagic> ();
+					LineMagic lineMagic = newMagic.GetComponent<LineMagic> ();
 
 					lineMagic.SetAttackEffect (attackEffect);					
 					lineMagic.SetAttackSpeed (myStatus.Speed);									
 					lineMagic.SetMoveDirection (direction);										
-					AttackManager.transform.position = new Vector3(transform.position.x + Common.spaceSize * direction, transform.position.y + Common.spaceSize / 2, transform.position.z);
+					newMagic.transform.position = new Vector3(transform.position.x + Common.spaceSize * direction, transform.position.y + Common.spaceSize / 2, transform.position.z);
 
 					// The index is the list count before Add, matching the slot it takes.
 					lineMagic.SetIndex (magicObject.Count);
@@ -235,7 +234,7 @@ public class LineMagician : EnemyContoroller {
 					lineMagic.Attack ();
 
 					//add list					
-					magicObject.Add (AttackManager);					
+					magicObject.Add (newMagic);					
 					isMagicActive.Add (true);
 				}
 

@@ -23,8 +23,8 @@ public class Menu_CharacterView : EvvaRio.Menu {
         // isSelect blocks both Back and a repeat Decision while the selection animation plays.
         if (iButton.name == "Decision" && !isSelect)
         {
-            int isView = EvvaRio.Player.GetPlayer().GetViewCharacterID();
-            EvvaRio.Player.GetPlayer().SetCharacterID(isView);
+            int viewCharacterID = EvvaRio.Player.GetPlayer().GetViewCharacterID();
+            EvvaRio.Player.GetPlayer().SetCharacterID(viewCharacterID);
             // The choice is saved before the animation, so it persists even if the scene is left
             // early.
             EvvaRio.GameData.GetInstance().PlayerDataSave();

@@ -148,16 +148,16 @@ namespace EvvaRio
             }
 
             //BGM再生
-            GameObject prefab = Instantiate(origin);
-            if (prefab != null)
+            GameObject instance = Instantiate(origin);
+            if (instance != null)
             {
                 //BGMトラック番号を保存
                 mCurrentBGM = iBGM;
 
-                prefab.transform.parent = BGM;
-                prefab.transform.name = origin.name;
+                instance.transform.parent = BGM;
+                instance.transform.name = origin.name;
 
-                mBGMSound = prefab.transform.GetComponent<Sound>();
+                mBGMSound = instance.transform.GetComponent<Sound>();
                 if (mBGMSound != null)
                 {
                     // Applies the current volume and mute state to the new track, since the prefab
@@ -185,13 +185,13 @@ namespace EvvaRio
                 return;
             }
 
-            GameObject prefab = Instantiate(origin);
-            if (prefab != null)
+            GameObject instance = Instantiate(origin);
+            if (instance != null)
             {
-                prefab.transform.parent = SEs;
-                prefab.transform.name = origin.name;
+                instance.transform.parent = SEs;
+                instance.transform.name = origin.name;
 
-                Sound sound = prefab.transform.GetComponent<Sound>();
+                Sound sound = instance.transform.GetComponent<Sound>();
                 if (sound != null)
                 {
                     sound.SetVolume(mSEVolume);

@@ -85,12 +85,12 @@ namespace EvvaRio
         {
             // The previous caller is saved and restored afterwards, so nested presses leave the
             // outer caller in place.
-            ButtonController c = mCaller;
+            ButtonController previousCaller = mCaller;
             mCaller = iButton;
 
             bool result = OnPressed();
 
-            mCaller = c;
+            mCaller = previousCaller;
 
             return result;
         }

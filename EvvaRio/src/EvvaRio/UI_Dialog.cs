@@ -120,13 +120,13 @@ namespace EvvaRio
 
         protected virtual void Active(Transform[] iLocator, bool iActive)
         {
-            foreach (var object3d in iLocator)
+            foreach (var locator in iLocator)
             {
-                if (object3d == null)
+                if (locator == null)
                 {
                     continue;
                 }
-                object3d.gameObject.SetActive(iActive);
+                locator.gameObject.SetActive(iActive);
             }
         }
 
