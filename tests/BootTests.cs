@@ -3,7 +3,7 @@ using EvvaRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>F1: Initialize creates the singletons, refreshes the tables, loads the save, applies
+/// <summary>Initialize creates the singletons, refreshes the tables, loads the save, applies
 /// the sound settings and reaches Title, where a second copy converts and destroys itself.</summary>
 public class BootTests : EngineTest
 {

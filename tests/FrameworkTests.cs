@@ -7,7 +7,7 @@ using EvvaRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>F2-F5 and F8-F10: the framework as the started program holds it.</summary>
+/// <summary>The framework as the started program holds it.</summary>
 public class FrameworkTests : PlayTest
 {
 	/// <summary>Takes the dialogs' answers, as a caller's OnFinishDialog does.</summary>

@@ -3,7 +3,7 @@ using EvvaRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>G1-G7: the run in Title, played with taps and swipes.</summary>
+/// <summary>The run in Title, played with taps and swipes.</summary>
 public class RunTests : PlayTest
 {
 	[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>G8-G18: the menu scenes, reached from Title with clicks and taps.</summary>
+/// <summary>The menu scenes, reached from Title with clicks and taps.</summary>
 public class ScreenTests : PlayTest
 {
 	[Fact]

@@ -2,7 +2,7 @@ using EvvaRio;
 using UnityEngine;
 using Xunit;
 
-/// <summary>F6: tracks from Sounds/, one BGM kept and not restarted, PlayerOption's settings reach
+/// <summary>Tracks from Sounds/, one BGM kept and not restarted, PlayerOption's settings reach
 /// the SoundManager, and a finished sound removes itself.</summary>
 public class SoundTests : EngineTest
 {

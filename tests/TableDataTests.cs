@@ -9,7 +9,7 @@ public class Row
 	public int Rate;
 }
 
-/// <summary>F7: rows found, searched, added, replaced and deleted, and changed tables flushed.</summary>
+/// <summary>Rows found, searched, added, replaced and deleted, and changed tables flushed.</summary>
 public class TableDataTests : EngineTest
 {
 	const string Table = "<xml><Element><ID>1</ID><Name>copper</Name><Rate>2</Rate></Element>" +
