@@ -187,49 +187,49 @@ public class AchieveController
             case (int)achieveCategoryNumber.eMileage:
                 // Count-type goals divide a stat by the target in Conditions: 150 m against a
                 // target of 300 gives 50.
-                rate = ((float)(Player.GetPlayer().GetPersonalBest()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetPersonalBest() / float.Parse(achieve.Conditions)) * 100;
                 break;
             case (int)achieveCategoryNumber.eTotalMileage:
-                rate = ((float)(Player.GetPlayer().GetTotalScore()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetTotalScore() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eTotalCoin:
-                rate = ((float)(Player.GetPlayer().GetTotalCoin()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetTotalCoin() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeArrow:
-                rate = ((float)(Player.GetPlayer().GetDieTypeArrow()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeArrow() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeSlash:
-                rate = ((float)(Player.GetPlayer().GetDieTypeSlash()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeSlash() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeFlame:
-                rate = ((float)(Player.GetPlayer().GetDieTypeFlame()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeFlame() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeThunder:
-                rate = ((float)(Player.GetPlayer().GetDieTypeThunder()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeThunder() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeRiver:
-                rate = ((float)(Player.GetPlayer().GetDieTypeRiver()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeRiver() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeFlowed:
-                rate = ((float)(Player.GetPlayer().GetDieTypeFlowed()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeFlowed() / float.Parse(achieve.Conditions)) * 100;
 
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeDeadLine:
-                rate = ((float)(Player.GetPlayer().GetDieTypeDeadLine()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeDeadLine() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.eItemCount:
@@ -267,19 +267,19 @@ public class AchieveController
                 break;
 
             case (int)achieveCategoryNumber.eItemGetCount:
-                rate = ((float)(Player.GetPlayer().GetItemGetCount()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetItemGetCount() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.eOpenChest:
-                rate = ((float)(Player.GetPlayer().GetOpenChestCount()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetOpenChestCount() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.eDieTypeWind:
-                rate = ((float)(Player.GetPlayer().GetDieTypeWind()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetDieTypeWind() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             case (int)achieveCategoryNumber.ePlayCount:
-                rate = ((float)(Player.GetPlayer().GetPlayCount()) / float.Parse(achieve.Conditions)) * 100;
+                rate = (Player.GetPlayer().GetPlayCount() / float.Parse(achieve.Conditions)) * 100;
                 break;
 
             default:
